@@ -1,0 +1,9 @@
+namespace BriteLix.Interfaces
+{
+    public enum TargetObjects
+    {
+        GPO = 0,
+        Container = 1,
+        IntuneProfile = 2
+    }
+}

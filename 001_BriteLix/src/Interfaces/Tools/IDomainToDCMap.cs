@@ -1,0 +1,9 @@
+using System;
+
+namespace BriteLix.Tools
+{
+    public interface IDomainToDCMap
+    {
+        String GetDC(DomainName domain);
+    }
+}

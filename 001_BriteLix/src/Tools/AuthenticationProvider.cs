@@ -1,0 +1,8 @@
+namespace BriteLix.Tools
+{
+    public enum AuthenticationProvider
+    {
+        ActiveDirectory = 0,
+        AzureAD = 1
+    }
+}

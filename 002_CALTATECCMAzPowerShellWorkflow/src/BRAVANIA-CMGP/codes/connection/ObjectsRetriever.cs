@@ -1,0 +1,46 @@
+using System;
+using BriteLix;
+using System.Management.Automation;
+using CMGPIPS.Properties;
+using CMGPIPS.RESTBaseClasses;
+using BriteLix.Interfaces;
+using CMGPIPS.Utilities;
+
+namespace CMGPIPS.Objects
+{
+    public abstract class ObjectsRetriever : CMCmdlet
+    {
+        public static Guid LastRequestID;
+
+        [Parameter]
+        public SwitchParameter CountOnly;
+
+        protected abstract string ActionPath { get; }
+
+        protected override void ProcessRecord()
+        {
+            base.ProcessRecord();
+            Guid requestID = Connection.Query<AsyncOperationResult>(CMGPIInterfaces.Objects, ActionPath).RequestID;
+            LastRequestID = requestID;
+
+            if (CountOnly)
+            {
+                RetrieveCount(requestID);
+                return;
+            }
+
+            while (true)
+            {
+                RegisteredObjects objs = Connection.Query<RegisteredObjects>(CMGPIInterfaces.Objects, ServiceConnection.MakeAction("ObjectsInRequest/{0}", requestID));
+                foreach (RegisteredObject obj in objs.Descriptions)
+                    WriteObject(obj);
+
+                if (objs.IsFinished)
+                    break;
+
+                Wait();
+            }
+        }
+
+    }
+}

@@ -1,0 +1,29 @@
+using System;
+using System.Management.Automation;
+using BriteLix;
+using CMGPIPS.RESTBaseClasses;
+using CMGPIPS.Utilities;
+using BriteLix.Interfaces;
+
+
+namespace CMGPIPS.Objects
+{
+    [Cmdlet(VerbsLifecycle.Register, "CMGPO")]
+    public class RegisterGPO : CMCmdlet
+    {
+        [Parameter(Mandatory=true)]
+        public string GPODistinguishedName
+        {
+            get;
+            set;
+        }
+
+        protected override void ProcessRecord()
+        {
+            base.ProcessRecord();
+            Guid requestID = Connection.Query<AsyncOperationResult>(CMGPIInterfaces.Objects,
+                    ServiceConnection.MakeAction("TakeControlOverGPO/{0}", GPODistinguishedName)).RequestID;
+            WaitForRequestCompletion(requestID);
+        }
+    }
+}

@@ -1,0 +1,35 @@
+using System;
+using BriteLix;
+using System.Management.Automation;
+using CMGPIPS.Properties;
+using CMGPIPS.RESTBaseClasses;
+using CMGPIPS.Utilities;
+using BriteLix.Interfaces;
+
+namespace CMGPIPS.Objects
+{
+    [Cmdlet(VerbsCommon.Rename, "CMObject")]
+    public class RenameObject : CMCmdlet
+    {
+        [Parameter(Mandatory = true)]
+        public string DistinguishedName
+        {
+            get;
+            set;
+        }
+
+        [Parameter(Mandatory = true)]
+        public string NewName
+        {
+            get;
+            set;
+        }
+
+        protected override void ProcessRecord()
+        {
+            base.ProcessRecord();
+            Guid requestID = Connection.Query<AsyncOperationResult>(CMGPIInterfaces.Objects, ServiceConnection.MakeAction("ObjectNames/{0}", DistinguishedName), "POST", NewName).RequestID;
+            WaitForRequestCompletion(requestID);
+        }
+    }
+}

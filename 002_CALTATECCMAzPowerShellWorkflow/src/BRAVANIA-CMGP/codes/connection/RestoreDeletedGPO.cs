@@ -1,0 +1,35 @@
+using System;
+using Constants = CMGPIPS.Utilities.Constants;
+using BriteLix;
+using BriteLix.Interfaces;
+using CMGPIPS.Properties;
+using System.Management.Automation;
+using CMGPIPS.RESTBaseClasses;
+
+namespace CMGPIPS.Objects
+{
+    [Cmdlet(VerbsData.Restore, "CMDeletedGPO")]
+    public class RestoreDeletedGPO : CMCmdlet
+    {
+        [Parameter(Mandatory = true)]
+        public string DistinguishedName
+        {
+            get;
+            set;
+        }
+
+        [Parameter]
+        public SwitchParameter WithLinks
+        {
+            get;
+            set;
+        }
+
+        protected override void ProcessRecord()
+        {
+            base.ProcessRecord();
+            Guid requestID = Connection.Query<AsyncOperationResult>(CMGPIInterfaces.Objects, ServiceConnection.MakeAction(WithLinks ? "UndeleteWithLinks/{0}" : "Undelete/{0}", DistinguishedName)).RequestID;
+            WaitForRequestCompletion(requestID);
+        }
+    }
+}

@@ -1,0 +1,45 @@
+using BriteLix;
+using System.Management.Automation;
+using CMGPIPS.Properties;
+using CMGPIPS.RESTBaseClasses;
+using BriteLix.Interfaces;
+
+namespace CMGPIPS.Objects
+{
+    [Cmdlet(VerbsCommon.Set, "CMAdministrativeContainer")]
+    public class SetAdministrativeContainer : CMCmdlet
+    {
+        [Parameter(Mandatory = true)]
+        public string DistinguishedName
+        {
+            get;
+            set;
+        }
+
+        [Parameter(Mandatory = true)]
+        public string Name
+        {
+            get;
+            set;
+        }
+
+        [Parameter(Mandatory = false)]
+        public string Description
+        {
+            get;
+            set;
+        }
+
+        protected override void ProcessRecord()
+        {
+            base.ProcessRecord();
+            RegisteredObject obj = new RegisteredObject()
+            {
+                DistinguishedName = this.DistinguishedName,
+                Name = this.Name,
+                SystemComment = this.Description
+            };
+            Connection.Query(CMGPIInterfaces.Objects, "AdministrativeContainers", "POST", obj);
+        }
+    }
+}

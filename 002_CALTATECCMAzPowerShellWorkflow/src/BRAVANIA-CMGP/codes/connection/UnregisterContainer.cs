@@ -1,0 +1,27 @@
+using BriteLix;
+using BriteLix.Interfaces;
+using CMGPIPS.RESTBaseClasses;
+using CMGPIPS.Utilities;
+using System;
+using System.Management.Automation;
+
+namespace CMGPIPS.Objects
+{
+    [Cmdlet(VerbsLifecycle.Unregister, "CMContainer")]
+    public class UnregisterContainer : CMCmdlet
+    {
+        [Parameter(Mandatory = true)]
+        public string ContainerDistinguishedName { get; set; }
+
+        [Parameter]
+        public SwitchParameter Force { get; set; }
+
+        protected override void ProcessRecord()
+        {
+            base.ProcessRecord();
+            Guid requestID = Connection.Query<AsyncOperationResult>(CMGPIInterfaces.Objects,
+                    ServiceConnection.MakeAction((Force) ? "ForceUnTakeControl/{0}" : "UnTakeControlOverContainer/{0}", ContainerDistinguishedName)).RequestID;
+            WaitForRequestCompletion(requestID);
+        }
+    }
+}

@@ -1,0 +1,24 @@
+using System.Management.Automation;
+using BriteLix;
+using CMGPIPS.RESTBaseClasses;
+using System;
+using CMGPIPS.Utilities;
+using BriteLix.Interfaces;
+
+namespace CMGPIPS.Objects
+{
+    [Cmdlet(VerbsLifecycle.Unregister, "CMGPO")]
+    public class UnregisterGPO : CMCmdlet
+    {
+        [Parameter(Mandatory = true)]
+        public string GPODistinguishedName { get; set; }
+
+        protected override void ProcessRecord()
+        {
+            base.ProcessRecord();
+            Guid requestID = Connection.Query<AsyncOperationResult>(CMGPIInterfaces.Objects,
+                    ServiceConnection.MakeAction("UnTakeControlOverGPO/{0}", GPODistinguishedName)).RequestID;
+            WaitForRequestCompletion(requestID);
+        }
+    }
+}

@@ -1,0 +1,24 @@
+using System.Management.Automation;
+using BriteLix;
+using CMGPIPS.RESTBaseClasses;
+using System;
+using CMGPIPS.Utilities;
+using BriteLix.Interfaces;
+
+namespace CMGPIPS.Objects
+{
+    [Cmdlet(VerbsLifecycle.Unregister, "CMIntuneEntity")]
+    public class UnregisterIntuneEntity : CMCmdlet
+    {
+        [Parameter(Mandatory = true)]
+        public string DistinguishedName { get; set; }
+
+        protected override void ProcessRecord()
+        {
+            base.ProcessRecord();
+            Guid requestID = Connection.Query<AsyncOperationResult>(CMGPIInterfaces.Objects,
+                    ServiceConnection.MakeAction("UnTakeControlOverIntuneProfile/{0}", DistinguishedName)).RequestID;
+            WaitForRequestCompletion(requestID);
+        }
+    }
+}

@@ -1,0 +1,27 @@
+using CMGPIPS.Properties;
+using System.Management.Automation;
+using BriteLix;
+using CMGPIPS.RESTBaseClasses;
+using CMGPIPS.Utilities;
+using BriteLix.Interfaces;
+using System.IO;
+
+namespace CMGPIPS.Licensing
+{
+    [Cmdlet(VerbsOther.Use, "CMLicense")]
+    public class UseLicense : CMCmdlet
+    {
+        [Parameter(Mandatory = true)]
+        public string LicenseFilePath;
+
+        protected override void ProcessRecord()
+        {
+            base.ProcessRecord();
+            using (FileStream fs = new FileStream(this.LicenseFilePath, FileMode.Open))
+            {
+                Connection.Query(CMGPIInterfaces.License,
+                    "License", "POST", fs);
+            }
+        }
+    }
+}

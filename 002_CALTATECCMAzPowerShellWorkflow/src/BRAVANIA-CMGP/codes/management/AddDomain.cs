@@ -1,0 +1,25 @@
+using Constants = CMGPIPS.Utilities.Constants;
+using System.Management.Automation;
+using CMGPIPS.Properties;
+using BriteLix.Interfaces;
+
+namespace CMGPIPS.Domains
+{
+    [Cmdlet(VerbsCommon.Add, "CMDomain")]
+    public class AddDomain : CMCmdlet
+    {
+        [Parameter(Mandatory = true)]
+        public string Domain
+        {
+            get;
+            set;
+        }
+
+        protected override void ProcessRecord()
+        {
+            base.ProcessRecord();
+            Connection.Query<BriteLix.Interfaces.DomainDescription[]>(BriteLix.CMGPIInterfaces.Management,
+                "Domains", "POST", new DomainFQDN() { FQDN = Domain });
+        }
+    }
+}

@@ -1,0 +1,24 @@
+using System.Management.Automation;
+using BriteLix;
+using CMGPIPS.RESTBaseClasses;
+using BriteLix.Interfaces;
+
+namespace CMGPIPS.Domains
+{
+    [Cmdlet(VerbsCommon.Get, "CMWMIFilters")]
+    public class GetWMIFilters : CMCmdlet
+    {
+        [Parameter(Mandatory = true)]
+        public string Domain { get; set; }
+
+        protected override void ProcessRecord()
+        {
+            base.ProcessRecord();
+            WMIFilter[] filters = Connection.Query<WMIFilter[]>(CMGPIInterfaces.Management,
+              ServiceConnection.MakeAction("AvailableWMIFilters/{0}", Domain));
+
+            foreach (WMIFilter filter in filters)
+                WriteObject(filter);
+        }
+    }
+}

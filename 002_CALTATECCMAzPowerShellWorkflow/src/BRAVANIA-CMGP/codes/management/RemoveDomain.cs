@@ -1,0 +1,26 @@
+using System.Management.Automation;
+using CMGPIPS.Properties;
+using BriteLix;
+using CMGPIPS.RESTBaseClasses;
+using CMGPIPS.Utilities;
+
+namespace CMGPIPS.Domains
+{
+    [Cmdlet(VerbsCommon.Remove, "CMDomain")]
+    public class RemoveDomain : CMCmdlet
+    {
+        [Parameter(Mandatory = true)]
+        public string Domain
+        {
+            get;
+            set;
+        }
+
+        protected override void ProcessRecord()
+        {
+            base.ProcessRecord();
+            Connection.Query<object>(CMGPIInterfaces.Management,
+                ServiceConnection.MakeAction("Domains/{0}", Domain), "DELETE");
+        }
+    }
+}

@@ -1,0 +1,32 @@
+using CMGPIPS.Properties;
+using System.Management.Automation;
+using BriteLix;
+using CMGPIPS.RESTBaseClasses;
+
+namespace CMGPIPS.Domains
+{
+    [Cmdlet(VerbsCommon.Set, "CMDomainDC")]
+    public class SetDomainDC : CMCmdlet
+    {
+        [Parameter(Mandatory = true)]
+        public string Domain
+        {
+            get;
+            set;
+        }
+
+        [Parameter(Mandatory = true)]
+        public string DC
+        {
+            get;
+            set;
+        }
+
+        protected override void ProcessRecord()
+        {
+            base.ProcessRecord();
+            Connection.Query(BriteLix.CMGPIInterfaces.Management,
+                ServiceConnection.MakeAction("DomainsDCs/{0}", Domain), "POST", DC);
+        }
+    }
+}

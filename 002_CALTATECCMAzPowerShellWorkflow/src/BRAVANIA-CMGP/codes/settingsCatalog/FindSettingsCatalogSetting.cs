@@ -1,0 +1,34 @@
+using BriteLix;
+using BriteLix.Interfaces;
+using CMGPIPS.Licensing;
+using CMGPIPS.RESTBaseClasses;
+using System.Management.Automation;
+
+namespace CMGPIPS.Migration
+{
+    [Cmdlet(VerbsCommon.Find, "CMSettingsCatalogSetting")]
+    public class FindSettingsCatalogSetting : CMCmdlet
+    {
+        [Parameter(Mandatory = true)]
+        public GPOSettingScopes Scope { get; set; }
+        [Parameter(Mandatory = true)]
+        public string PolicyPath { get; set; }
+        [Parameter(Mandatory = true)]
+        public string PolicySettingName { get; set; }
+
+        protected override void ProcessRecord()
+        {
+            base.ProcessRecord();
+            IntuneSettingDescription match = Connection.Query<IntuneSettingDescription>(CMGPIInterfaces.Migration,
+                ServiceConnection.MakeAction("IntuneSetting"), "POST",
+                new GPOSettingDescription()
+                {
+                    Scope = (Scope == 0) ? "Machine" : "User",
+                    PolicyPath = PolicyPath,
+                    PolicySettingName = PolicySettingName
+                });
+
+            WriteObject(match);
+        }
+    }
+}

@@ -1,0 +1,19 @@
+using BriteLix;
+using BriteLix.Interfaces;
+using CALTATEC.CMAz.PowerShell.Utilities;
+using System.Management.Automation;
+
+namespace CMGPIPS.Objects
+{
+    [Cmdlet(VerbsCommon.Get, "CMAdministrativeContainer")]
+    public class GetAdministrativeContainer : ObjectsRetriever
+    {
+        protected override string ActionPath
+        {
+            get 
+            {
+                return "RequestAdministrativeContainers";
+            }
+        }
+    }
+}

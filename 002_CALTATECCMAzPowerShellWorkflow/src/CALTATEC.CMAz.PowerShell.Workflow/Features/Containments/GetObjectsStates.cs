@@ -1,0 +1,28 @@
+using BriteLix;
+using BriteLix.Interfaces;
+using System;
+using System.Management.Automation;
+using System.Runtime.Serialization.Json;
+
+namespace CMGPIPS.Objects
+{
+    [Cmdlet(VerbsCommon.Get, "CMObjectsStates")]
+    public class GetObjectsStates : CMCmdlet
+    {
+        [Parameter(Mandatory = true)]
+        public String[] DistinguishedNames { get; set; }
+
+        protected override void ProcessRecord()
+        {
+            base.ProcessRecord();
+
+            var roles = Connection.Query<RegisteredObjectCurrentState[]>(BriteLix.CMGPIInterfaces.DataHandler,
+                "ObjectsStates",
+                ServiceConnection.POST,
+                DistinguishedNames);
+
+            foreach (var item in roles)
+                WriteObject(item);
+        }
+    }
+}

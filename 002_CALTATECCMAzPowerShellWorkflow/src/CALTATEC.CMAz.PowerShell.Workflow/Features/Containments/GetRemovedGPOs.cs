@@ -1,0 +1,19 @@
+using CALTATEC.CMAz.PowerShell.Utilities;
+using CMGPIPS.Utilities;
+using CMGPIPS.Workflow;
+using System.Management.Automation;
+
+namespace CMGPIPS.Objects
+{
+    [Cmdlet(VerbsCommon.Get, "CMRemovedGPOs")]
+    public class GetRemovedGPOs : ObjectsRetriever
+    {
+        protected override string ActionPath
+        {
+            get
+            {
+                return "RequestRemovedGPOs";
+            }
+        }
+    }
+}

@@ -1,0 +1,32 @@
+using System;
+using System.IO;
+using System.Management.Automation;
+using System.Runtime.Serialization.Json;
+using BriteLix;
+using BriteLix.Interfaces;
+
+namespace CMGPIPS.Settings
+{
+    [Cmdlet(VerbsCommon.Set, "CMSMTPSettings")]
+    public class SetSMTPSettings : CMCmdlet
+    {
+        [Parameter(Mandatory = true)]
+        public String SMTPSettingsPath;
+
+        protected override void ProcessRecord()
+        {
+            base.ProcessRecord();
+
+            using (var fs = File.OpenRead(SMTPSettingsPath))
+            {
+                var serializer = new DataContractJsonSerializer(typeof(SMTPSettings));
+                var stms = serializer.ReadObject(fs) as SMTPSettings;
+
+                Connection.Query(BriteLix.CMGPIInterfaces.SettingsHandler,
+                    "SMTPSettgins",
+                    BriteLix.ServiceConnection.POST,
+                    stms);
+            }
+        }
+    }
+}

@@ -1,0 +1,20 @@
+using BriteLix.Interfaces;
+using System.Management.Automation;
+
+namespace CMGPIPS.Statistics
+{
+    [Cmdlet(VerbsCommon.Get, "CMStatistics")]
+    public class GetStatistics : CMCmdlet
+    {
+        protected override void ProcessRecord()
+        {
+            base.ProcessRecord();
+
+            var statistics = this.Connection.Query<Statistic>(BriteLix.CMGPIInterfaces.QueryReceiver,
+                "Statistics",
+                BriteLix.ServiceConnection.GET);
+
+            WriteObject(statistics);
+        }
+    }
+}

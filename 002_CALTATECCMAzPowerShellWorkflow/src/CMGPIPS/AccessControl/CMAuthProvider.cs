@@ -1,0 +1,6 @@
+using BriteLix.Interfaces;
+
+namespace CMGPIPS.AccessControl
+{
+    public enum AuthProviderType { ActiveDirectory, AzureAD }
+}

@@ -1,0 +1,37 @@
+using System.Management.Automation;
+using imp_cont = BriteLix.Interfaces.UserContexts;
+using imp_cur_cont = BriteLix.Interfaces.UserContext;
+using BriteLix;
+using BriteLix.Interfaces;
+
+namespace CMGPIPS.AccessControl
+{
+    [Cmdlet(VerbsCommon.Get, "CMAllUserContexts")]
+    public class GetAllUserContexts : CMCmdlet
+    {
+        [Parameter]
+        public SwitchParameter CountOnly;
+
+        protected override void ProcessRecord()
+        {
+            base.ProcessRecord();
+            var res = this.Connection.Query<AsyncOperationResult>(CMGPIInterfaces.CMAA, "RequestAllUserContexts", "GET");
+
+            if(this.CountOnly)
+            {
+                this.RetrieveCount(res.RequestID);
+                return;
+            }
+
+            while (true)
+            {
+                var contexts = this.Connection.Query<imp_cont>(CMGPIInterfaces.CMAA, ServiceConnection.MakeAction("AllUserContexts/{0}", res.RequestID), "GET");
+                foreach (var context in contexts.Contexts)
+                    this.WriteObject(context);
+
+                if (contexts.IsFinished) break;
+                this.Wait();
+            }
+        }
+    }
+}

@@ -1,0 +1,8 @@
+namespace CMGPIPS
+{
+    public enum AuthSource
+    {
+        ActiveDirectory,
+        AzureAD
+    }
+}

@@ -1,0 +1,8 @@
+namespace CMGPIPS.Migration
+{
+    public enum GPOSettingScopes
+    {
+        Computer,
+        User
+    }
+}

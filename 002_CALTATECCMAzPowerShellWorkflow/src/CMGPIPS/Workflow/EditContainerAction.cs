@@ -1,0 +1,16 @@
+namespace CMGPIPS.Workflow
+{
+    public enum EditContainerAction
+    {
+        CheckOut,
+        CheckIn,
+        CancelCheckOut,
+        SetLinks,
+        GetLinks,
+        CheckOutWithOverride,
+        Restore,
+        BlockGPOInheritance,
+        UnBlockGPOInheritance,
+        GetBlockGPOInheritance
+    }
+}

@@ -1,0 +1,14 @@
+namespace CMGPIPS.Workflow
+{
+    public enum EditEntityAction
+    {
+        CheckOut,
+        CheckIn,
+        CancelCheckOut,
+        StartEditing,
+        CheckOutWithOverride,
+        Restore,
+        GetTags,
+        SetTags
+    }
+}
