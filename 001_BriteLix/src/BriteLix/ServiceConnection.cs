@@ -6,10 +6,15 @@ using System.Runtime.Serialization.Json;
 using BriteLix.Interfaces;
 using BriteLix.Tools;
 using System.Net.Http;
+using BriteLix.Http;
 
 namespace BriteLix
 {
     public class ServiceConnection {
+        public const string GET = Methods.Get;
+        public const string POST = Methods.Post;
+        public const string DELETE = Methods.Delete;
+
         private readonly UriBuilder _uriBuilder;
         private string              _authCookie = null;
 
@@ -23,13 +28,13 @@ namespace BriteLix
 
         #region Querying
 
-        public void Query(CMGPIInterfaces i, string action, string method, params object[] arguments) {
-            using (QueryStream(i, action, method, arguments)) { }
+        public void Query(CMGPIInterfaces i, string action, string method = GET, params object[] body) {
+            using (QueryStream(i, action, method, body)) { }
         }
 
-        public TResponse Query<TResponse>(CMGPIInterfaces i, string action, string method, params object[] arguments)
+        public TResponse Query<TResponse>(CMGPIInterfaces i, string action, string method = GET, params object[] body)
              where TResponse : class {
-            using (Stream responseStream = QueryStream(i, action, method, arguments)) {
+            using (Stream responseStream = QueryStream(i, action, method, body)) {
                 try {
                     return new DataContractJsonSerializer(typeof(TResponse)).ReadObject(responseStream) as TResponse;
                 } catch (Exception) {}

@@ -15,7 +15,7 @@ namespace CMGPIPS.AccessControl
         protected override void ProcessRecord()
         {
             base.ProcessRecord();
-            var res = this.Connection.Query<AsyncOperationResult>(CMGPIInterfaces.CMAA, "RequestAllUserContexts", "GET");
+            var res = this.Connection.Query<AsyncOperationResult>(CMGPIInterfaces.FormsAuth, "RequestAllUserContexts", "GET");
 
             if(this.CountOnly)
             {
@@ -25,7 +25,7 @@ namespace CMGPIPS.AccessControl
 
             while (true)
             {
-                var contexts = this.Connection.Query<imp_cont>(CMGPIInterfaces.CMAA, ServiceConnection.MakeAction("AllUserContexts/{0}", res.RequestID), "GET");
+                var contexts = this.Connection.Query<imp_cont>(CMGPIInterfaces.FormsAuth, ServiceConnection.MakeAction("AllUserContexts/{0}", res.RequestID), "GET");
                 foreach (var context in contexts.Contexts)
                     this.WriteObject(context);
 

@@ -19,11 +19,11 @@ namespace CMGPIPS.AccessControl
             imp_cur_cont context;
 
             if (string.IsNullOrWhiteSpace(UserLogin))
-                context = this.Connection.Query<imp_cur_cont>(CMGPIInterfaces.CMAA, "Context", "GET");
+                context = this.Connection.Query<imp_cur_cont>(CMGPIInterfaces.FormsAuth, "Context", "GET");
             else if (Provider.HasValue)
-                context = this.Connection.Query<imp_cur_cont>(CMGPIInterfaces.CMAA, ServiceConnection.MakeAction("Context/{0}/{1}", UserLogin, Provider), "GET");
+                context = this.Connection.Query<imp_cur_cont>(CMGPIInterfaces.FormsAuth, ServiceConnection.MakeAction("Context/{0}/{1}", UserLogin, Provider), "GET");
             else
-                context = this.Connection.Query<imp_cur_cont>(CMGPIInterfaces.CMAA, ServiceConnection.MakeAction("Context/{0}", UserLogin), "GET");
+                context = this.Connection.Query<imp_cur_cont>(CMGPIInterfaces.FormsAuth, ServiceConnection.MakeAction("Context/{0}", UserLogin), "GET");
 
             this.WriteObject(context);
         }

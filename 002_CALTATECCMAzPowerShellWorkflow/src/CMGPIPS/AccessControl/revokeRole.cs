@@ -20,9 +20,9 @@ namespace CMGPIPS.AccessControl
             base.ProcessRecord();
 
             if (string.IsNullOrWhiteSpace(ItemDistinguishedName))
-                this.Connection.Query(CMGPIInterfaces.CMAA, ServiceConnection.MakeAction("Roles/{0}/{1}", UserLogin, Role), "DELETE");
+                this.Connection.Query(CMGPIInterfaces.FormsAuth, ServiceConnection.MakeAction("Roles/{0}/{1}", UserLogin, Role), "DELETE");
             else
-                this.Connection.Query(CMGPIInterfaces.ACS, ServiceConnection.MakeAction("Roles/{0}/{1}/{2}", ItemDistinguishedName, UserLogin, Role), "DELETE");
+                this.Connection.Query(CMGPIInterfaces.ObjectsMan, ServiceConnection.MakeAction("Roles/{0}/{1}/{2}", ItemDistinguishedName, UserLogin, Role), "DELETE");
         }
     }
 }

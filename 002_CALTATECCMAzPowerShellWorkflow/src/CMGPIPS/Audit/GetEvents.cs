@@ -61,7 +61,7 @@ namespace CMGPIPS.Audit
             var filterObj = ProcessFilter(this.Filter);
 
             var audit = this.Connection.Query<OpRes>(
-                BriteLix.CMGPIInterfaces.CMGPI_BUS,
+                BriteLix.CMGPIInterfaces.AuditMan,
                 WorkflowHistory.IsPresent
                     ? BriteLix.ServiceConnection.MakeAction("WorkflowHistory/{0}", this.DistinguishedName)
                     : "OperationsStatusesRequests",
@@ -77,7 +77,7 @@ namespace CMGPIPS.Audit
             while (true)
             {
                 var status = this.Connection.Query<OpStat>(
-                    BriteLix.CMGPIInterfaces.CMGPI_BUS,
+                    BriteLix.CMGPIInterfaces.AuditMan,
                     BriteLix.ServiceConnection.MakeAction("OperationsStatusesRequests/{0}", audit.RequestID),
                     "GET");
 

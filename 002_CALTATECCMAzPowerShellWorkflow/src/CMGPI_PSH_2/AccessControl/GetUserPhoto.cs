@@ -14,7 +14,7 @@ namespace CMGPIPS.AccessControl
         {
             base.ProcessRecord();
 
-            using (var s = this.Connection.QueryStream(CMGPIInterfaces.CMAA, ServiceConnection.MakeAction("Photos/{0}", UserLogin), "GET"))
+            using (var s = this.Connection.QueryStream(CMGPIInterfaces.FormsAuth, ServiceConnection.MakeAction("Photos/{0}", UserLogin), "GET"))
             {
                 using (var ms=new MemoryStream())
                 {

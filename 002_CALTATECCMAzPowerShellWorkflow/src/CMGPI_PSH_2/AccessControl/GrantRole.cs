@@ -26,14 +26,14 @@ namespace CMGPIPS.AccessControl
             base.ProcessRecord();
 
             if (string.IsNullOrWhiteSpace(ItemDistinguishedName))
-                this.Connection.Query(CMGPIInterfaces.CMAA, "Roles", "POST", body: new imp_usr_role()
+                this.Connection.Query(CMGPIInterfaces.FormsAuth, "Roles", "POST", body: new imp_usr_role()
                 {
                     Login = UserLogin,
                     Role = Role,
                     Provider=this.AuthSource.ToAuthenticationProvider()
                 });
             else
-                this.Connection.Query(CMGPIInterfaces.ACS, "Roles", "POST", body: new imp_cont_role()
+                this.Connection.Query(CMGPIInterfaces.ObjectsMan, "Roles", "POST", body: new imp_cont_role()
                 {
                     ItemUserRole = new imp_usr_role()
                     {

@@ -33,7 +33,7 @@ namespace CMGPIPS
         protected void WaitForRequestCompletion(Guid requestID)
         {
             while (!this.Connection.Query<LongOperationState>(
-                CMGPIInterfaces.Deployment,
+                CMGPIInterfaces.ObjectsMan,
                 ServiceConnection.MakeAction("TakeUntakeControlResult/{0}", requestID.ToString("B"))).IsFinished)
             {
                 this.Wait();
@@ -87,7 +87,7 @@ namespace CMGPIPS
             DataCounter result = null;
             for (int i = 0; i < _maxRetries && result == null; ++i)
             {
-                result = this.Connection.Query<DataCounter>(CMGPIInterfaces.StatusLog, ServiceConnection.MakeAction("RequestStatistics/{0}", requestId));
+                result = this.Connection.Query<DataCounter>(CMGPIInterfaces.StatisticsMan, ServiceConnection.MakeAction("RequestStatistics/{0}", requestId));
                 if (result == null)
                 {
                     this.Wait();

@@ -1,10 +1,7 @@
 using System;
 using BriteLix;
 using System.Management.Automation;
-using CMGPIPS.Properties;
-using CMGPIPS.RESTBaseClasses;
 using BriteLix.Interfaces;
-using CMGPIPS.Utilities;
 
 namespace CMGPIPS.Objects
 {
@@ -20,7 +17,7 @@ namespace CMGPIPS.Objects
         protected override void ProcessRecord()
         {
             base.ProcessRecord();
-            Guid requestID = Connection.Query<AsyncOperationResult>(CMGPIInterfaces.Objects, ActionPath).RequestID;
+            Guid requestID = Connection.Query<AsyncOperationResult>(CMGPIInterfaces.ObjectsMan, ActionPath).RequestID;
             LastRequestID = requestID;
 
             if (CountOnly)
@@ -31,7 +28,7 @@ namespace CMGPIPS.Objects
 
             while (true)
             {
-                RegisteredObjects objs = Connection.Query<RegisteredObjects>(CMGPIInterfaces.Objects, ServiceConnection.MakeAction("ObjectsInRequest/{0}", requestID));
+                RegisteredObjects objs = Connection.Query<RegisteredObjects>(CMGPIInterfaces.ObjectsMan, ServiceConnection.MakeAction("ObjectsInRequest/{0}", requestID));
                 foreach (RegisteredObject obj in objs.Descriptions)
                     WriteObject(obj);
 

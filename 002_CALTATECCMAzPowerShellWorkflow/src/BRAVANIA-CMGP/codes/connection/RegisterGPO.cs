@@ -1,8 +1,6 @@
 using System;
 using System.Management.Automation;
 using BriteLix;
-using CMGPIPS.RESTBaseClasses;
-using CMGPIPS.Utilities;
 using BriteLix.Interfaces;
 
 
@@ -21,7 +19,7 @@ namespace CMGPIPS.Objects
         protected override void ProcessRecord()
         {
             base.ProcessRecord();
-            Guid requestID = Connection.Query<AsyncOperationResult>(CMGPIInterfaces.Objects,
+            Guid requestID = Connection.Query<AsyncOperationResult>(CMGPIInterfaces.ObjectsMan,
                     ServiceConnection.MakeAction("TakeControlOverGPO/{0}", GPODistinguishedName)).RequestID;
             WaitForRequestCompletion(requestID);
         }

@@ -1,7 +1,5 @@
 using BriteLix;
 using BriteLix.Interfaces;
-using CMGPIPS.RESTBaseClasses;
-using CMGPIPS.Utilities;
 using System;
 using System.Management.Automation;
 
@@ -20,7 +18,7 @@ namespace CMGPIPS.Objects
         protected override void ProcessRecord()
         {
             base.ProcessRecord();
-            Guid requestID = Connection.Query<AsyncOperationResult>(CMGPIInterfaces.Objects,
+            Guid requestID = Connection.Query<AsyncOperationResult>(CMGPIInterfaces.ObjectsMan,
                     ServiceConnection.MakeAction("TakeControlOverIntuneProfile/{0}", DistinguishedName)).RequestID;
             WaitForRequestCompletion(requestID);
         }

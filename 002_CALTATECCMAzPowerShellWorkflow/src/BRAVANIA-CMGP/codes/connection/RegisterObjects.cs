@@ -1,9 +1,6 @@
 using System;
 using BriteLix;
 using System.Management.Automation;
-using CMGPIPS.Properties;
-using CMGPIPS.RESTBaseClasses;
-using CMGPIPS.Utilities;
 using BriteLix.Interfaces;
 
 namespace CMGPIPS.Objects
@@ -21,7 +18,7 @@ namespace CMGPIPS.Objects
         protected override void ProcessRecord()
         {
             base.ProcessRecord();
-            Guid requestID = Connection.Query<AsyncOperationResult>(CMGPIInterfaces.Objects,
+            Guid requestID = Connection.Query<AsyncOperationResult>(CMGPIInterfaces.ObjectsMan,
                 "ObjectsStates/TakeControl", "POST", (object)DistinguishedNames).RequestID;
             WaitForRequestCompletion(requestID);
         }

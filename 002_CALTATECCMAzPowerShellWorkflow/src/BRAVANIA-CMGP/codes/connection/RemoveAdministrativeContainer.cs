@@ -1,9 +1,6 @@
 using System.Collections.Generic;
 using BriteLix;
-using CMGPIPS.Properties;
 using System.Management.Automation;
-using CMGPIPS.RESTBaseClasses;
-using CMGPIPS.Utilities;
 
 namespace CMGPIPS.Objects
 {
@@ -28,7 +25,7 @@ namespace CMGPIPS.Objects
         {
             base.ProcessRecord();
             string action = PushDelegations.IsPresent ? ServiceConnection.MakeAction("AdministrativeContainers/{0}?PushDelegations=true", DistinguishedName) : ServiceConnection.MakeAction("AdministrativeContainers/{0}", DistinguishedName);
-            Connection.Query(CMGPIInterfaces.Objects, action, "DELETE");
+            Connection.Query(CMGPIInterfaces.ObjectsMan, action, "DELETE");
         }
     }
 }

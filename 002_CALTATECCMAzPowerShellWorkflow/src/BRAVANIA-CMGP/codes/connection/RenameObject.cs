@@ -1,9 +1,6 @@
 using System;
 using BriteLix;
 using System.Management.Automation;
-using CMGPIPS.Properties;
-using CMGPIPS.RESTBaseClasses;
-using CMGPIPS.Utilities;
 using BriteLix.Interfaces;
 
 namespace CMGPIPS.Objects
@@ -28,7 +25,7 @@ namespace CMGPIPS.Objects
         protected override void ProcessRecord()
         {
             base.ProcessRecord();
-            Guid requestID = Connection.Query<AsyncOperationResult>(CMGPIInterfaces.Objects, ServiceConnection.MakeAction("ObjectNames/{0}", DistinguishedName), "POST", NewName).RequestID;
+            Guid requestID = Connection.Query<AsyncOperationResult>(CMGPIInterfaces.ObjectsMan, ServiceConnection.MakeAction("ObjectNames/{0}", DistinguishedName), "POST", NewName).RequestID;
             WaitForRequestCompletion(requestID);
         }
     }

@@ -1,10 +1,7 @@
 using System;
-using Constants = CMGPIPS.Utilities.Constants;
 using BriteLix;
 using BriteLix.Interfaces;
-using CMGPIPS.Properties;
 using System.Management.Automation;
-using CMGPIPS.RESTBaseClasses;
 
 namespace CMGPIPS.Objects
 {
@@ -28,7 +25,7 @@ namespace CMGPIPS.Objects
         protected override void ProcessRecord()
         {
             base.ProcessRecord();
-            Guid requestID = Connection.Query<AsyncOperationResult>(CMGPIInterfaces.Objects, ServiceConnection.MakeAction(WithLinks ? "UndeleteWithLinks/{0}" : "Undelete/{0}", DistinguishedName)).RequestID;
+            Guid requestID = Connection.Query<AsyncOperationResult>(CMGPIInterfaces.ObjectsMan, ServiceConnection.MakeAction(WithLinks ? "UndeleteWithLinks/{0}" : "Undelete/{0}", DistinguishedName)).RequestID;
             WaitForRequestCompletion(requestID);
         }
     }

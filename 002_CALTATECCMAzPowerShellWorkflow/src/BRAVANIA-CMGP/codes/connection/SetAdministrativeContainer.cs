@@ -1,7 +1,5 @@
 using BriteLix;
 using System.Management.Automation;
-using CMGPIPS.Properties;
-using CMGPIPS.RESTBaseClasses;
 using BriteLix.Interfaces;
 
 namespace CMGPIPS.Objects
@@ -39,7 +37,7 @@ namespace CMGPIPS.Objects
                 Name = this.Name,
                 SystemComment = this.Description
             };
-            Connection.Query(CMGPIInterfaces.Objects, "AdministrativeContainers", "POST", obj);
+            Connection.Query(CMGPIInterfaces.ObjectsMan, "AdministrativeContainers", "POST", obj);
         }
     }
 }

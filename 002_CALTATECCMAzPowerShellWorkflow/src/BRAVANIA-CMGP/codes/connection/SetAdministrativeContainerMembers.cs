@@ -1,7 +1,5 @@
 using BriteLix;
 using System.Management.Automation;
-using CMGPIPS.Properties;
-using CMGPIPS.RESTBaseClasses;
 using BriteLix.Interfaces;
 
 namespace CMGPIPS.Objects
@@ -26,7 +24,7 @@ namespace CMGPIPS.Objects
         protected override void ProcessRecord()
         {
             base.ProcessRecord();
-            Connection.Query(CMGPIInterfaces.Objects,
+            Connection.Query(CMGPIInterfaces.ObjectsMan,
                 ServiceConnection.MakeAction("AdministrativeContainerMembers/{0}", DistinguishedName), "POST",
                 (object)((Members == null) ? new string[] { } : Members));
         }

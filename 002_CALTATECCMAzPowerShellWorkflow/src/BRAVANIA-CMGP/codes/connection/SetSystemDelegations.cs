@@ -2,10 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using CMGPIPS.Objects;
-using CMGPIPS.Properties;
 using System.Management.Automation;
-using CMGPIPS.RESTBaseClasses;
-using CMGPIPS.Utilities;
 using BriteLix;
 using BriteLix.Interfaces;
 
@@ -28,7 +25,7 @@ namespace CMGPIPS.Objects
 		{
 			base.ProcessRecord();
 			SystemDelegation[] dd = Delegations.Select(CreateDelegation).ToArray();
-			Guid requestID = Connection.Query<AsyncOperationResult>(CMGPIInterfaces.Objects,
+			Guid requestID = Connection.Query<AsyncOperationResult>(CMGPIInterfaces.ObjectsMan,
 			        ServiceConnection.MakeAction("ProcessSystemDelegations/{0}", DistinguishedName), "POST", (object)dd).RequestID;
             WaitForRequestCompletion(requestID);
 		}

@@ -1,8 +1,6 @@
 using System.Management.Automation;
 using BriteLix;
-using CMGPIPS.RESTBaseClasses;
 using System;
-using CMGPIPS.Utilities;
 using BriteLix.Interfaces;
 
 namespace CMGPIPS.Objects
@@ -16,7 +14,7 @@ namespace CMGPIPS.Objects
         protected override void ProcessRecord()
         {
             base.ProcessRecord();
-            Guid requestID = Connection.Query<AsyncOperationResult>(CMGPIInterfaces.Objects,
+            Guid requestID = Connection.Query<AsyncOperationResult>(CMGPIInterfaces.ObjectsMan,
                     ServiceConnection.MakeAction("UnTakeControlOverGPO/{0}", GPODistinguishedName)).RequestID;
             WaitForRequestCompletion(requestID);
         }

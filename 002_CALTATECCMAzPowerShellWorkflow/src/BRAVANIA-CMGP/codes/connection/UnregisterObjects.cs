@@ -1,9 +1,6 @@
 using System;
 using BriteLix;
 using System.Management.Automation;
-using CMGPIPS.Properties;
-using CMGPIPS.RESTBaseClasses;
-using CMGPIPS.Utilities;
 using BriteLix.Interfaces;
 
 namespace CMGPIPS.Objects
@@ -29,7 +26,7 @@ namespace CMGPIPS.Objects
         protected override void ProcessRecord()
         {
             base.ProcessRecord();
-            Guid requestID = Connection.Query<AsyncOperationResult>(CMGPIInterfaces.Objects,
+            Guid requestID = Connection.Query<AsyncOperationResult>(CMGPIInterfaces.ObjectsMan,
                 (Force) ? "ObjectsStates/UnTakeControlWithForce" : "ObjectsStates/UnTakeControl", "POST", (object)DistinguishedNames).RequestID;
             WaitForRequestCompletion(requestID);
         }

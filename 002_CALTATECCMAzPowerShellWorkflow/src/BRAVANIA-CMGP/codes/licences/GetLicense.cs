@@ -1,8 +1,5 @@
 using System.Management.Automation;
 using BriteLix;
-using CMGPIPS.RESTBaseClasses;
-using CMGPIPS.Properties;
-using CMGPIPS.Utilities;
 using BriteLix.Interfaces;
 
 
@@ -14,7 +11,7 @@ namespace CMGPIPS.Licensing
         protected override void ProcessRecord()
         {
             base.ProcessRecord();
-            LicenseData ld = Connection.Query<LicenseData>(CMGPIInterfaces.License,
+            LicenseData ld = Connection.Query<LicenseData>(CMGPIInterfaces.LicensingMan,
                     "License", "GET");
             WriteObject(ld);
         }

@@ -1,8 +1,5 @@
-using CMGPIPS.Properties;
 using System.Management.Automation;
 using BriteLix;
-using CMGPIPS.RESTBaseClasses;
-using CMGPIPS.Utilities;
 using BriteLix.Interfaces;
 using System.IO;
 
@@ -19,7 +16,7 @@ namespace CMGPIPS.Licensing
             base.ProcessRecord();
             using (FileStream fs = new FileStream(this.LicenseFilePath, FileMode.Open))
             {
-                Connection.Query(CMGPIInterfaces.License,
+                Connection.Query(CMGPIInterfaces.LicensingMan,
                     "License", "POST", fs);
             }
         }

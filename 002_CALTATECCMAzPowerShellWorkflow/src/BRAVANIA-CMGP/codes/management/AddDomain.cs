@@ -1,6 +1,4 @@
-using Constants = CMGPIPS.Utilities.Constants;
 using System.Management.Automation;
-using CMGPIPS.Properties;
 using BriteLix.Interfaces;
 
 namespace CMGPIPS.Domains
@@ -18,7 +16,7 @@ namespace CMGPIPS.Domains
         protected override void ProcessRecord()
         {
             base.ProcessRecord();
-            Connection.Query<BriteLix.Interfaces.DomainDescription[]>(BriteLix.CMGPIInterfaces.Management,
+            Connection.Query<BriteLix.Interfaces.DomainDescription[]>(BriteLix.CMGPIInterfaces.DomainsMan,
                 "Domains", "POST", new DomainFQDN() { FQDN = Domain });
         }
     }

@@ -18,7 +18,7 @@ namespace CMGPIPS.Domains
 
             if (string.IsNullOrWhiteSpace(Id))
             {
-                AssignmentFilter[] assignmentFilters = Connection.Query<AssignmentFilter[]>(CMGPIInterfaces.Management,
+                AssignmentFilter[] assignmentFilters = Connection.Query<AssignmentFilter[]>(CMGPIInterfaces.DomainsMan,
                   ServiceConnection.MakeAction("ApplicableAssignmentFilters/{0}", DistinguishedName));
 
                 foreach (AssignmentFilter assignmentFilter in assignmentFilters)
@@ -26,7 +26,7 @@ namespace CMGPIPS.Domains
             }
             else
             {
-                AzureADGroup aadGroup = Connection.Query<AzureADGroup>(CMGPIInterfaces.Management,
+                AzureADGroup aadGroup = Connection.Query<AzureADGroup>(CMGPIInterfaces.DomainsMan,
                    ServiceConnection.MakeAction("AssignmentFilterByID/{0}", Id));
                 WriteObject(aadGroup);
             }

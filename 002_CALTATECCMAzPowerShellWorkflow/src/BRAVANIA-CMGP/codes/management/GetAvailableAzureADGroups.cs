@@ -18,7 +18,7 @@ namespace CMGPIPS.Domains
 
             if (string.IsNullOrWhiteSpace(Id))
             {
-                AzureADGroup[] aadGroups = Connection.Query<AzureADGroup[]>(CMGPIInterfaces.Management,
+                AzureADGroup[] aadGroups = Connection.Query<AzureADGroup[]>(CMGPIInterfaces.DomainsMan,
                   ServiceConnection.MakeAction("AvailableGroups/{0}", Name));
 
                 foreach (AzureADGroup aadGroup in aadGroups)
@@ -26,7 +26,7 @@ namespace CMGPIPS.Domains
             }
             else
             {
-                AzureADGroup aadGroup = Connection.Query<AzureADGroup>(CMGPIInterfaces.Management,
+                AzureADGroup aadGroup = Connection.Query<AzureADGroup>(CMGPIInterfaces.DomainsMan,
                    ServiceConnection.MakeAction("AvailableGroupsByID/{0}", Id));
                 WriteObject(aadGroup);
             }

@@ -13,7 +13,7 @@ namespace CMGPIPS.Domains
         protected override void ProcessRecord()
         {
             base.ProcessRecord();
-            DCDescription[] dcs = Connection.Query<DCDescription[]>(CMGPIInterfaces.Management,
+            DCDescription[] dcs = Connection.Query<DCDescription[]>(CMGPIInterfaces.DomainsMan,
                ServiceConnection.MakeAction("AvailableDCs/{0}", Domain));
 
             foreach (DCDescription dc in dcs)

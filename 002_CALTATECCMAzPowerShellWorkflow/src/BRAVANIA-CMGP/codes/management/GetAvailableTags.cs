@@ -11,7 +11,7 @@ namespace CMGPIPS.Domains
         {
             base.ProcessRecord();
 
-            IntuneTag[] tags = Connection.Query<IntuneTag[]>(CMGPIInterfaces.Management, "AvailableTags");
+            IntuneTag[] tags = Connection.Query<IntuneTag[]>(CMGPIInterfaces.DomainsMan, "AvailableTags");
 
             foreach (IntuneTag tag in tags)
                 WriteObject(tag);

@@ -9,7 +9,7 @@ namespace CMGPIPS.Domains
         protected override void ProcessRecord()
         {
             base.ProcessRecord();
-            DomainDescription[] domainDecs = Connection.Query<DomainDescription[]>(BriteLix.CMGPIInterfaces.Management,
+            DomainDescription[] domainDecs = Connection.Query<DomainDescription[]>(BriteLix.CMGPIInterfaces.DomainsMan,
                "Domains");
 
             foreach (DomainDescription domainDec in domainDecs)

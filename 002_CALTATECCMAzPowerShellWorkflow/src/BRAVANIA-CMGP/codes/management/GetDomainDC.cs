@@ -1,7 +1,5 @@
-using CMGPIPS.Properties;
 using System.Management.Automation;
 using BriteLix;
-using CMGPIPS.RESTBaseClasses;
 
 namespace CMGPIPS.Domains
 {
@@ -18,7 +16,7 @@ namespace CMGPIPS.Domains
         protected override void ProcessRecord()
         {
             base.ProcessRecord();
-            string dcFQDN = Connection.Query<string>(CMGPIInterfaces.Management,
+            string dcFQDN = Connection.Query<string>(CMGPIInterfaces.DomainsMan,
                 ServiceConnection.MakeAction("DomainsDCs/{0}", Domain));
 
             WriteObject(dcFQDN);

@@ -1,6 +1,5 @@
 using System.Management.Automation;
 using BriteLix;
-using CMGPIPS.RESTBaseClasses;
 using BriteLix.Interfaces;
 
 namespace CMGPIPS.Domains
@@ -14,7 +13,7 @@ namespace CMGPIPS.Domains
         protected override void ProcessRecord()
         {
             base.ProcessRecord();
-            WMIFilter[] filters = Connection.Query<WMIFilter[]>(CMGPIInterfaces.Management,
+            WMIFilter[] filters = Connection.Query<WMIFilter[]>(CMGPIInterfaces.DomainsMan,
               ServiceConnection.MakeAction("AvailableWMIFilters/{0}", Domain));
 
             foreach (WMIFilter filter in filters)

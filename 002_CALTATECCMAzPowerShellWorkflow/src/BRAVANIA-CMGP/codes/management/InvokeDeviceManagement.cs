@@ -1,6 +1,5 @@
 using System.Management.Automation;
 using BriteLix;
-using CMGPIPS.RESTBaseClasses;
 
 namespace CMGPIPS.Domains
 {
@@ -17,7 +16,7 @@ namespace CMGPIPS.Domains
         protected override void ProcessRecord()
         {
             base.ProcessRecord();
-            string response = Connection.Query<string>(CMGPIInterfaces.Management,
+            string response = Connection.Query<string>(CMGPIInterfaces.DomainsMan,
                 ServiceConnection.MakeAction("InvokeDeviceManagement/{0}", Action), Method, string.IsNullOrWhiteSpace(Data) ? new string[] { } : new string[] { Data });
             if (response != null)
                 WriteObject(response);

@@ -1,8 +1,5 @@
 using System.Management.Automation;
-using CMGPIPS.Properties;
 using BriteLix;
-using CMGPIPS.RESTBaseClasses;
-using CMGPIPS.Utilities;
 
 namespace CMGPIPS.Domains
 {
@@ -19,7 +16,7 @@ namespace CMGPIPS.Domains
         protected override void ProcessRecord()
         {
             base.ProcessRecord();
-            Connection.Query<object>(CMGPIInterfaces.Management,
+            Connection.Query<object>(CMGPIInterfaces.DomainsMan,
                 ServiceConnection.MakeAction("Domains/{0}", Domain), "DELETE");
         }
     }

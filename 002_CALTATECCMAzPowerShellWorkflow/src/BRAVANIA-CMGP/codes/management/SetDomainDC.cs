@@ -1,7 +1,5 @@
-using CMGPIPS.Properties;
 using System.Management.Automation;
 using BriteLix;
-using CMGPIPS.RESTBaseClasses;
 
 namespace CMGPIPS.Domains
 {
@@ -25,7 +23,7 @@ namespace CMGPIPS.Domains
         protected override void ProcessRecord()
         {
             base.ProcessRecord();
-            Connection.Query(BriteLix.CMGPIInterfaces.Management,
+            Connection.Query(BriteLix.CMGPIInterfaces.DomainsMan,
                 ServiceConnection.MakeAction("DomainsDCs/{0}", Domain), "POST", DC);
         }
     }

@@ -1,7 +1,6 @@
 using BriteLix;
 using BriteLix.Interfaces;
 using CMGPIPS.Licensing;
-using CMGPIPS.RESTBaseClasses;
 using System.Management.Automation;
 
 namespace CMGPIPS.Migration
@@ -19,7 +18,7 @@ namespace CMGPIPS.Migration
         protected override void ProcessRecord()
         {
             base.ProcessRecord();
-            IntuneSettingDescription match = Connection.Query<IntuneSettingDescription>(CMGPIInterfaces.Migration,
+            IntuneSettingDescription match = Connection.Query<IntuneSettingDescription>(CMGPIInterfaces.MigrationMan,
                 ServiceConnection.MakeAction("IntuneSetting"), "POST",
                 new GPOSettingDescription()
                 {

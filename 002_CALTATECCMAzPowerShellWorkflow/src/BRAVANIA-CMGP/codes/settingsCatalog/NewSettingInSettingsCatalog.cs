@@ -2,7 +2,6 @@ using System.Linq;
 using System.Management.Automation;
 using BriteLix;
 using BriteLix.Interfaces;
-using CMGPIPS.RESTBaseClasses;
 
 namespace CMGPIPS.Migration
 {

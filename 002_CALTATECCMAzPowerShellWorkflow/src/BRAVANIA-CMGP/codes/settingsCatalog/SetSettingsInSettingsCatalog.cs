@@ -1,7 +1,6 @@
 using BriteLix;
 using BriteLix.Interfaces;
 using CMGPIPS.Licensing;
-using CMGPIPS.RESTBaseClasses;
 using System.Management.Automation;
 
 namespace CMGPIPS.Migration
@@ -15,7 +14,7 @@ namespace CMGPIPS.Migration
         protected override void ProcessRecord()
         {
             base.ProcessRecord();
-            OperationResult[] result = Connection.Query<OperationResult[]>(CMGPIInterfaces.Migration,
+            OperationResult[] result = Connection.Query<OperationResult[]>(CMGPIInterfaces.MigrationMan,
                ServiceConnection.MakeAction("Migration"), "POST", (object)Settings);
 
             foreach (OperationResult or in result)

@@ -1,6 +1,5 @@
 using BriteLix;
 using BriteLix.Interfaces;
-using CALTATEC.CMAz.PowerShell.Utilities;
 using System.Management.Automation;
 
 namespace CMGPIPS.Objects

@@ -15,7 +15,7 @@ namespace CMGPIPS.Objects
         {
             base.ProcessRecord();
 
-            var members = Connection.Query<String[]>(BriteLix.CMGPIInterfaces.DataHandler,
+            var members = Connection.Query<String[]>(BriteLix.CMGPIInterfaces.ObjectsMan,
                 ServiceConnection.MakeAction("AdministrativeContainerMembers/{0}", DistinguishedName),
                 ServiceConnection.GET);
 

@@ -16,7 +16,7 @@ namespace CMGPIPS.Objects
         {
             base.ProcessRecord();
 
-            var roles = Connection.Query<UserRole[]>(BriteLix.CMGPIInterfaces.DataHandler,
+            var roles = Connection.Query<UserRole[]>(BriteLix.CMGPIInterfaces.ObjectsMan,
                 ServiceConnection.MakeAction("Roles/{0}", ItemDistinguishedName),
                 ServiceConnection.GET);
 

@@ -19,7 +19,7 @@ namespace CMGPIPS.Objects
         {
             base.ProcessRecord();
 
-            var roles = Connection.Query<UserRole[]>(BriteLix.CMGPIInterfaces.DataHandler,
+            var roles = Connection.Query<UserRole[]>(BriteLix.CMGPIInterfaces.ObjectsMan,
                 ServiceConnection.MakeAction("Roles/Collisions/{0}/{1}", ContainerDistinguishedName, ObjectDistinguishedName),
                 ServiceConnection.GET);
 

@@ -1,5 +1,3 @@
-using CALTATEC.CMAz.PowerShell.Utilities;
-using CMGPIPS.Utilities;
 using System.Management.Automation;
 
 namespace CMGPIPS.Objects

@@ -1,7 +1,5 @@
 using BriteLix;
-using CMGPIPS.Utilities;
 using CMGPIPS.Workflow;
-using CALTATEC.CMAz.PowerShell.Utilities;
 using System;
 using System.Management.Automation;
 

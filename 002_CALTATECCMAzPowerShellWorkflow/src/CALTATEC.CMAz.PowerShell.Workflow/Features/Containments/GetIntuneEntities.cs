@@ -1,8 +1,4 @@
-using CMGPIPS.Common;
-using CMGPIPS.Utilities;
 using CMGPIPS.Workflow;
-using CALTATEC.CMAz.PowerShell.Common;
-using CALTATEC.CMAz.PowerShell.Utilities;
 using System.Management.Automation;
 
 namespace CMGPIPS.Objects

@@ -1,9 +1,5 @@
 using BriteLix;
-using CMGPIPS.Common;
-using CMGPIPS.Utilities;
 using CMGPIPS.Workflow;
-using CALTATEC.CMAz.PowerShell.Common;
-using CALTATEC.CMAz.PowerShell.Utilities;
 using System;
 using System.Management.Automation;
 

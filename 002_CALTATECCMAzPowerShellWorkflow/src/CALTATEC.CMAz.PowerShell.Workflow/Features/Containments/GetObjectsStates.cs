@@ -16,7 +16,7 @@ namespace CMGPIPS.Objects
         {
             base.ProcessRecord();
 
-            var roles = Connection.Query<RegisteredObjectCurrentState[]>(BriteLix.CMGPIInterfaces.DataHandler,
+            var roles = Connection.Query<RegisteredObjectCurrentState[]>(BriteLix.CMGPIInterfaces.ObjectsMan,
                 "ObjectsStates",
                 ServiceConnection.POST,
                 DistinguishedNames);

@@ -1,5 +1,3 @@
-using CALTATEC.CMAz.PowerShell.Utilities;
-using CMGPIPS.Utilities;
 using CMGPIPS.Workflow;
 using System.Management.Automation;
 

@@ -15,7 +15,7 @@ namespace CMGPIPS.Objects
         {
             base.ProcessRecord();
 
-            var opResult = this.Connection.Query<AsyncOperationResult>(BriteLix.CMGPIInterfaces.DataHandler,
+            var opResult = this.Connection.Query<AsyncOperationResult>(BriteLix.CMGPIInterfaces.ObjectsMan,
                 ServiceConnection.MakeAction("SystemDelegations/{0}", DistinguishedName),
                 BriteLix.ServiceConnection.GET);
 
@@ -23,7 +23,7 @@ namespace CMGPIPS.Objects
 
             while (true)
             {
-                var delegations = Connection.Query<SystemDelegations>(BriteLix.CMGPIInterfaces.DataHandler,
+                var delegations = Connection.Query<SystemDelegations>(BriteLix.CMGPIInterfaces.ObjectsMan,
                     ServiceConnection.MakeAction("SystemDelegationsInRequest/{0}", opId),
                     BriteLix.ServiceConnection.GET);
 

@@ -19,7 +19,7 @@ namespace CMGPIPS.Objects
         {
             base.ProcessRecord();
 
-            var dn = Connection.Query<string>(BriteLix.CMGPIInterfaces.DataHandler,
+            var dn = Connection.Query<string>(BriteLix.CMGPIInterfaces.ObjectsMan,
                 "AdministrativeContainers",
                 ServiceConnection.POST,
                 new RegisteredObject() { Name = Name, SystemComment = Description });

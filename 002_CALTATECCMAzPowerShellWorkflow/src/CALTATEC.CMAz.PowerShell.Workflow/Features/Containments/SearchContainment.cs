@@ -1,6 +1,5 @@
 using BriteLix;
 using BriteLix.Interfaces;
-using CALTATEC.CMAz.PowerShell.Utilities;
 using System.Management.Automation;
 
 namespace CMGPIPS.Workflow
@@ -34,14 +33,14 @@ namespace CMGPIPS.Workflow
                 Place = this.Place,
             };
 
-            var opResult = Connection.Query<AsyncOperationResult>(BriteLix.CMGPIInterfaces.MainWs,
+            var opResult = Connection.Query<AsyncOperationResult>(BriteLix.CMGPIInterfaces.SearchMan,
                 ServiceConnection.MakeAction("Search"),
                 ServiceConnection.POST,
                 filter);
 
             while (true)
             {
-                var result = Connection.Query<SearchResults>(BriteLix.CMGPIInterfaces.MainWs,
+                var result = Connection.Query<SearchResults>(BriteLix.CMGPIInterfaces.SearchMan,
                     ServiceConnection.MakeAction("Search/{0}", opResult.RequestID),
                     ServiceConnection.GET);
 

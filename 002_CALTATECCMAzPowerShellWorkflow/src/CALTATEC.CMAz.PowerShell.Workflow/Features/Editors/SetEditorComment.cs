@@ -24,7 +24,7 @@ namespace CMGPIPS.Workflow
         {
             base.ProcessRecord();
 
-            Connection.Query(BriteLix.CMGPIInterfaces.RequestReceiver,
+            Connection.Query(BriteLix.CMGPIInterfaces.EditorialMan,
                 ServiceConnection.MakeAction("ExtEditorComment/{0}", DistinguishedName),
                 ServiceConnection.POST,
                 new ExtEditorComment

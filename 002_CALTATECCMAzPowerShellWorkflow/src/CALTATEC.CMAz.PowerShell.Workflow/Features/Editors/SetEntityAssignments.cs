@@ -38,7 +38,7 @@ namespace CMGPIPS.Workflow
                 Assignments = assignments
             };
 
-            Connection.Query(BriteLix.CMGPIInterfaces.RequestReceiver,
+            Connection.Query(BriteLix.CMGPIInterfaces.EditorialMan,
                 ServiceConnection.MakeAction("ProfileAssignment/{0}", DistinguishedName),
                 ServiceConnection.POST,
                 aContainer);

@@ -18,7 +18,7 @@ namespace CMGPIPS.Workflow
         {
             base.ProcessRecord();
 
-            Connection.Query(BriteLix.CMGPIInterfaces.RequestReceiver,
+            Connection.Query(BriteLix.CMGPIInterfaces.EditorialMan,
                 ServiceConnection.MakeAction("Description/{0}", DistinguishedName),
                 ServiceConnection.POST,
                 Description);

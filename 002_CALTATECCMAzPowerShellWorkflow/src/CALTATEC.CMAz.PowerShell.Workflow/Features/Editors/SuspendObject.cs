@@ -15,7 +15,7 @@ namespace CMGPIPS.Workflow
         {
             base.ProcessRecord();
 
-            Connection.Query(BriteLix.CMGPIInterfaces.DetailsHandler,
+            Connection.Query(BriteLix.CMGPIInterfaces.ApprovalMan,
                 ServiceConnection.MakeAction("Reject/{0}", DistinguishedName),
                 ServiceConnection.GET);
         }

@@ -26,7 +26,7 @@ namespace CMGPIPS.Settings
 
         private void Enumerate()
         {
-            var ids = this.Connection.Query<string[]>(BriteLix.CMGPIInterfaces.IntuneSettings,
+            var ids = this.Connection.Query<string[]>(BriteLix.CMGPIInterfaces.DomainsMan,
                 "Tenants",
                 BriteLix.ServiceConnection.GET);
 
@@ -36,7 +36,7 @@ namespace CMGPIPS.Settings
 
         private void GetTenantMaterial()
         {
-            var material = Connection.Query<AppRegistrationMaterial>(BriteLix.CMGPIInterfaces.IntuneSettings,
+            var material = Connection.Query<AppRegistrationMaterial>(BriteLix.CMGPIInterfaces.DomainsMan,
                 ServiceConnection.MakeAction("Tenants/{0}", TenantId), 
                 BriteLix.ServiceConnection.GET);
 

@@ -15,7 +15,7 @@ namespace CMGPIPS.Settings
         {
             base.ProcessRecord();
 
-            using (Stream rStream = this.Connection.QueryStream(BriteLix.CMGPIInterfaces.SettingsHandler,
+            using (Stream rStream = this.Connection.QueryStream(BriteLix.CMGPIInterfaces.SettingsMan,
                 "Logs",
                 BriteLix.ServiceConnection.GET))
             {

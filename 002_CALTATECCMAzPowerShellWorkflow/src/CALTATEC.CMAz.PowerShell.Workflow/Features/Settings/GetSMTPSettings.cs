@@ -14,7 +14,7 @@ namespace CMGPIPS.Settings
 		{
 			base.ProcessRecord();
 
-			var settings = Connection.Query<SMTPSettings>(BriteLix.CMGPIInterfaces.SettingsHandler,
+			var settings = Connection.Query<SMTPSettings>(BriteLix.CMGPIInterfaces.SettingsMan,
 				"SMTPSettgins",
 				BriteLix.ServiceConnection.GET);
 

@@ -11,7 +11,7 @@ namespace CMGPIPS.Settings
         {
             base.ProcessRecord();
 
-            var material = Connection.Query<AppRegistrationMaterial>(BriteLix.CMGPIInterfaces.IntuneSettings,
+            var material = Connection.Query<AppRegistrationMaterial>(BriteLix.CMGPIInterfaces.DomainsMan,
                 "SAMLRegistration",
                 BriteLix.ServiceConnection.GET);
 

@@ -16,7 +16,7 @@ namespace CMGPIPS.Settings
         {
             base.ProcessRecord();
 
-            var result = this.Connection.Query<String>(BriteLix.CMGPIInterfaces.SettingsHandler,
+            var result = this.Connection.Query<String>(BriteLix.CMGPIInterfaces.SettingsMan,
                 BriteLix.ServiceConnection.MakeAction("Settings/{0}", Name),
                 BriteLix.ServiceConnection.GET);
 

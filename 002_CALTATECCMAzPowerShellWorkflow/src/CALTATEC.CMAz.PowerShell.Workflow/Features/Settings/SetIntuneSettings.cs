@@ -42,7 +42,7 @@ namespace CMGPIPS.Settings
                 SecretId = SecretId
             };
 
-            Connection.Query(BriteLix.CMGPIInterfaces.IntuneSettings,
+            Connection.Query(BriteLix.CMGPIInterfaces.DomainsMan,
                 ServiceConnection.MakeAction("Tenants/{0}", TenantId),
                 BriteLix.ServiceConnection.POST,
                 material);
@@ -50,7 +50,7 @@ namespace CMGPIPS.Settings
 
         private void Delete()
         {
-            Connection.Query(BriteLix.CMGPIInterfaces.IntuneSettings,
+            Connection.Query(BriteLix.CMGPIInterfaces.DomainsMan,
                  ServiceConnection.MakeAction("Tenants/{0}", TenantId),
                  BriteLix.ServiceConnection.DELETE);
         }

@@ -22,7 +22,7 @@ namespace CMGPIPS.Settings
                 var serializer = new DataContractJsonSerializer(typeof(SMTPSettings));
                 var stms = serializer.ReadObject(fs) as SMTPSettings;
 
-                Connection.Query(BriteLix.CMGPIInterfaces.SettingsHandler,
+                Connection.Query(BriteLix.CMGPIInterfaces.SettingsMan,
                     "SMTPSettgins",
                     BriteLix.ServiceConnection.POST,
                     stms);

@@ -32,7 +32,7 @@ namespace CMGPIPS.Settings
                 SecretValue = SecretValue
             };
 
-            Connection.Query(BriteLix.CMGPIInterfaces.IntuneSettings,
+            Connection.Query(BriteLix.CMGPIInterfaces.DomainsMan,
                 "SAMLRegistration",
                 BriteLix.ServiceConnection.POST,
                 material);

@@ -32,7 +32,7 @@ namespace CMGPIPS.Settings
 
         private void SetSingle()
         {
-            Connection.Query(BriteLix.CMGPIInterfaces.SettingsHandler,
+            Connection.Query(BriteLix.CMGPIInterfaces.SettingsMan,
                 ServiceConnection.MakeAction("Settings/{0}", Name),
                 ServiceConnection.POST,
                 Value);
@@ -42,7 +42,7 @@ namespace CMGPIPS.Settings
         {
             var settings = Settings.Select(s => ProcessSetting(s)).ToArray();
 
-            Connection.Query(BriteLix.CMGPIInterfaces.SettingsHandler,
+            Connection.Query(BriteLix.CMGPIInterfaces.SettingsMan,
                 ServiceConnection.MakeAction("Settings"),
                 ServiceConnection.POST,
                 settings);

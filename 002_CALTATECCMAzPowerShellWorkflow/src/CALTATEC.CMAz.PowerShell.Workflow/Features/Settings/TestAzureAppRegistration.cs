@@ -33,7 +33,7 @@ namespace CMGPIPS.Settings
                 SecretId = SecretId,
             };
 
-            Connection.Query(BriteLix.CMGPIInterfaces.IntuneSettings,
+            Connection.Query(BriteLix.CMGPIInterfaces.DomainsMan,
                 ServiceConnection.MakeAction("Tenants/{0}/Test", TenantId),
                 BriteLix.ServiceConnection.POST,
                 material);

@@ -11,7 +11,7 @@ namespace CMGPIPS.Settings
         {
             base.ProcessRecord();
 
-            var processed = Connection.Query<string>(BriteLix.CMGPIInterfaces.SettingsHandler,
+            var processed = Connection.Query<string>(BriteLix.CMGPIInterfaces.SettingsMan,
                  "WasInitialSetupCompleted",
                  BriteLix.ServiceConnection.GET);
 

@@ -10,7 +10,7 @@ namespace CMGPIPS.Statistics
         {
             base.ProcessRecord();
 
-            var banners = this.Connection.Query<Notification[]>(BriteLix.CMGPIInterfaces.QueryReceiver,
+            var banners = this.Connection.Query<Notification[]>(BriteLix.CMGPIInterfaces.StatisticsMan,
                 "Notifications",
                 BriteLix.ServiceConnection.GET);
 

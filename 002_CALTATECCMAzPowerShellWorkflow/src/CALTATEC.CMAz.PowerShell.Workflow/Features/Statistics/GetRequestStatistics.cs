@@ -15,7 +15,7 @@ namespace CMGPIPS.Statistics
         {
             base.ProcessRecord();
 
-            var counter = this.Connection.Query<DataCounter>(BriteLix.CMGPIInterfaces.QueryReceiver,
+            var counter = this.Connection.Query<DataCounter>(BriteLix.CMGPIInterfaces.StatisticsMan,
                 ServiceConnection.MakeAction("RequestStatistics/{0}", RequestID),
                 BriteLix.ServiceConnection.GET);
 

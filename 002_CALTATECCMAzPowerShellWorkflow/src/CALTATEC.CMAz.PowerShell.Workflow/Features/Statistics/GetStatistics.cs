@@ -10,7 +10,7 @@ namespace CMGPIPS.Statistics
         {
             base.ProcessRecord();
 
-            var statistics = this.Connection.Query<Statistic>(BriteLix.CMGPIInterfaces.QueryReceiver,
+            var statistics = this.Connection.Query<Statistic>(BriteLix.CMGPIInterfaces.StatisticsMan,
                 "Statistics",
                 BriteLix.ServiceConnection.GET);
 

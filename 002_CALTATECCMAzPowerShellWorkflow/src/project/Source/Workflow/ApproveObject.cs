@@ -18,11 +18,11 @@ namespace CMGPIPS.Workflow
 
             if (CancelApproval.IsPresent)
             {
-                this.Connection.Query(CMGPIInterfaces.Editors, ServiceConnection.MakeAction("CancelApproval/{0}", DistinguishedName));
+                this.Connection.Query(CMGPIInterfaces.ApprovalMan, ServiceConnection.MakeAction("CancelApproval/{0}", DistinguishedName));
             }
             else
             {
-                this.Connection.Query(CMGPIInterfaces.Editors, ServiceConnection.MakeAction("Approve/{0}", DistinguishedName));
+                this.Connection.Query(CMGPIInterfaces.ApprovalMan, ServiceConnection.MakeAction("Approve/{0}", DistinguishedName));
             }
         }
     }

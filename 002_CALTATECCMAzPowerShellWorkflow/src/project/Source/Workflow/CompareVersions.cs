@@ -18,7 +18,7 @@ namespace CMGPIPS.Workflow
         {
             base.ProcessRecord();
 
-            ComparisonResult result = this.Connection.Query<ComparisonResult>(CMGPIInterfaces.Editors, ServiceConnection.MakeAction("Compare/{0}/{1}", this.VersionLeft, this.VersionRight));
+            ComparisonResult result = this.Connection.Query<ComparisonResult>(CMGPIInterfaces.ApprovalMan, ServiceConnection.MakeAction("Compare/{0}/{1}", this.VersionLeft, this.VersionRight));
 
             this.WriteObject(result);
         }

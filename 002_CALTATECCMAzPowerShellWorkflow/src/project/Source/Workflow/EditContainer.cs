@@ -32,13 +32,13 @@ namespace CMGPIPS.Workflow
             switch (this.Action)
             {
                 case EditContainerAction.CheckOut:
-                    requestID = this.Connection.Query<AsyncOperationResult>(CMGPIInterfaces.GPO, ServiceConnection.MakeAction("CheckOut/{0}", DistinguishedName)).RequestID;
+                    requestID = this.Connection.Query<AsyncOperationResult>(CMGPIInterfaces.EditorialMan, ServiceConnection.MakeAction("CheckOut/{0}", DistinguishedName)).RequestID;
                     break;
                 case EditContainerAction.CheckIn:
-                    requestID = this.Connection.Query<AsyncOperationResult>(CMGPIInterfaces.GPO, ServiceConnection.MakeAction("CheckIn/{0}/{1}/{2}", DistinguishedName, this.VersionMajor, this.VersionMinor)).RequestID;
+                    requestID = this.Connection.Query<AsyncOperationResult>(CMGPIInterfaces.EditorialMan, ServiceConnection.MakeAction("CheckIn/{0}/{1}/{2}", DistinguishedName, this.VersionMajor, this.VersionMinor)).RequestID;
                     break;
                 case EditContainerAction.CancelCheckOut:
-                    requestID = this.Connection.Query<AsyncOperationResult>(CMGPIInterfaces.GPO, ServiceConnection.MakeAction("CancelCheckOut/{0}", DistinguishedName)).RequestID;
+                    requestID = this.Connection.Query<AsyncOperationResult>(CMGPIInterfaces.EditorialMan, ServiceConnection.MakeAction("CancelCheckOut/{0}", DistinguishedName)).RequestID;
                     break;
                 case EditContainerAction.SetLinks:
                     ContainerLinkDescription[] linksToSet = this.Links.Select(
@@ -48,10 +48,10 @@ namespace CMGPIPS.Workflow
                             Enabled = bool.Parse(l.Properties["Enabled"].Value.ToString()),
                             Enforced = bool.Parse(l.Properties["Enforced"].Value.ToString()),
                         }).ToArray();
-                    this.Connection.Query(CMGPIInterfaces.GPO, ServiceConnection.MakeAction("ContainerLinks/{0}", DistinguishedName), "POST", linksToSet);
+                    this.Connection.Query(CMGPIInterfaces.EditorialMan, ServiceConnection.MakeAction("ContainerLinks/{0}", DistinguishedName), "POST", linksToSet);
                     break;
                 case EditContainerAction.GetLinks:
-                    ContainerLinkDescription[] ContainerLinks = this.Connection.Query<ContainerLinkDescription[]>(CMGPIInterfaces.GPO, ServiceConnection.MakeAction("ContainerLinks/{0}", DistinguishedName));
+                    ContainerLinkDescription[] ContainerLinks = this.Connection.Query<ContainerLinkDescription[]>(CMGPIInterfaces.EditorialMan, ServiceConnection.MakeAction("ContainerLinks/{0}", DistinguishedName));
                     foreach (ContainerLinkDescription link in ContainerLinks)
                     {
                         PSObject cmLink = new PSObject(new
@@ -66,19 +66,19 @@ namespace CMGPIPS.Workflow
                     }
                     break;
                 case EditContainerAction.CheckOutWithOverride:
-                    requestID = this.Connection.Query<AsyncOperationResult>(CMGPIInterfaces.GPO, ServiceConnection.MakeAction("CheckOut/{0}/SkipConsistencyCheck", DistinguishedName)).RequestID;
+                    requestID = this.Connection.Query<AsyncOperationResult>(CMGPIInterfaces.EditorialMan, ServiceConnection.MakeAction("CheckOut/{0}/SkipConsistencyCheck", DistinguishedName)).RequestID;
                     break;
                 case EditContainerAction.Restore:
-                    requestID = this.Connection.Query<AsyncOperationResult>(CMGPIInterfaces.GPO, ServiceConnection.MakeAction("CheckOut/{0}/Rollback", DistinguishedName)).RequestID;
+                    requestID = this.Connection.Query<AsyncOperationResult>(CMGPIInterfaces.EditorialMan, ServiceConnection.MakeAction("CheckOut/{0}/Rollback", DistinguishedName)).RequestID;
                     break;
                 case EditContainerAction.BlockGPOInheritance:
-                    this.Connection.Query(CMGPIInterfaces.GPO, ServiceConnection.MakeAction("ContainerBlockGPOInheritance/{0}", DistinguishedName), "POST", true);
+                    this.Connection.Query(CMGPIInterfaces.EditorialMan, ServiceConnection.MakeAction("ContainerBlockGPOInheritance/{0}", DistinguishedName), "POST", true);
                     break;
                 case EditContainerAction.UnBlockGPOInheritance:
-                    this.Connection.Query(CMGPIInterfaces.GPO, ServiceConnection.MakeAction("ContainerBlockGPOInheritance/{0}", DistinguishedName), "POST", false);
+                    this.Connection.Query(CMGPIInterfaces.EditorialMan, ServiceConnection.MakeAction("ContainerBlockGPOInheritance/{0}", DistinguishedName), "POST", false);
                     break;
                 case EditContainerAction.GetBlockGPOInheritance:
-                    string isBlocked = this.Connection.Query<string>(CMGPIInterfaces.GPO, ServiceConnection.MakeAction("ContainerBlockGPOInheritance/{0}", DistinguishedName));
+                    string isBlocked = this.Connection.Query<string>(CMGPIInterfaces.EditorialMan, ServiceConnection.MakeAction("ContainerBlockGPOInheritance/{0}", DistinguishedName));
                     this.WriteObject(isBlocked);
                     break;
                 default:

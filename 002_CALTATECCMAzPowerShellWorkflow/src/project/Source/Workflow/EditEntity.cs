@@ -30,33 +30,33 @@ namespace CMGPIPS.Workflow
             switch (this.Action)
             {
                 case EditEntityAction.CheckOut:
-                    requestID = this.Connection.Query<BriteLix.Interfaces.AsyncOperationResult>(CMGPIInterfaces.GPO, ServiceConnection.MakeAction("CheckOut/{0}", DistinguishedName)).RequestID;
+                    requestID = this.Connection.Query<BriteLix.Interfaces.AsyncOperationResult>(CMGPIInterfaces.EditorialMan, ServiceConnection.MakeAction("CheckOut/{0}", DistinguishedName)).RequestID;
                     break;
                 case EditEntityAction.CheckIn:
-                    requestID = this.Connection.Query<BriteLix.Interfaces.AsyncOperationResult>(CMGPIInterfaces.GPO, ServiceConnection.MakeAction("CheckIn/{0}/{1}/{2}", DistinguishedName, VersionMajor, VersionMinor)).RequestID;
+                    requestID = this.Connection.Query<BriteLix.Interfaces.AsyncOperationResult>(CMGPIInterfaces.EditorialMan, ServiceConnection.MakeAction("CheckIn/{0}/{1}/{2}", DistinguishedName, VersionMajor, VersionMinor)).RequestID;
                     break;
                 case EditEntityAction.CancelCheckOut:
-                    requestID = this.Connection.Query<BriteLix.Interfaces.AsyncOperationResult>(CMGPIInterfaces.GPO, ServiceConnection.MakeAction("CancelCheckOut/{0}", DistinguishedName)).RequestID;
+                    requestID = this.Connection.Query<BriteLix.Interfaces.AsyncOperationResult>(CMGPIInterfaces.EditorialMan, ServiceConnection.MakeAction("CancelCheckOut/{0}", DistinguishedName)).RequestID;
                     break;
                 case EditEntityAction.StartEditing:
-                    string referencePath = this.Connection.Query<string>(CMGPIInterfaces.GPO, ServiceConnection.MakeAction("StartEditing/{0}", DistinguishedName));
+                    string referencePath = this.Connection.Query<string>(CMGPIInterfaces.EditorialMan, ServiceConnection.MakeAction("StartEditing/{0}", DistinguishedName));
                     this.WriteObject(referencePath);
                     break;
                 case EditEntityAction.CheckOutWithOverride:
-                    requestID = this.Connection.Query<BriteLix.Interfaces.AsyncOperationResult>(CMGPIInterfaces.GPO, ServiceConnection.MakeAction("CheckOut/{0}/SkipConsistencyCheck", DistinguishedName)).RequestID;
+                    requestID = this.Connection.Query<BriteLix.Interfaces.AsyncOperationResult>(CMGPIInterfaces.EditorialMan, ServiceConnection.MakeAction("CheckOut/{0}/SkipConsistencyCheck", DistinguishedName)).RequestID;
                     break;
                 case EditEntityAction.Restore:
-                    requestID = this.Connection.Query<BriteLix.Interfaces.AsyncOperationResult>(CMGPIInterfaces.GPO, ServiceConnection.MakeAction("CheckOut/{0}/Rollback", DistinguishedName)).RequestID;
+                    requestID = this.Connection.Query<BriteLix.Interfaces.AsyncOperationResult>(CMGPIInterfaces.EditorialMan, ServiceConnection.MakeAction("CheckOut/{0}/Rollback", DistinguishedName)).RequestID;
                     break;
                 case EditEntityAction.GetTags:
-                    string[] tags = this.Connection.Query<string[]>(CMGPIInterfaces.GPO, ServiceConnection.MakeAction("ProfileTags/{0}", DistinguishedName));
+                    string[] tags = this.Connection.Query<string[]>(CMGPIInterfaces.EditorialMan, ServiceConnection.MakeAction("ProfileTags/{0}", DistinguishedName));
                     foreach (string tag in tags)
                     {
                         this.WriteObject(tag);
                     }
                     break;
                 case EditEntityAction.SetTags:
-                    this.Connection.Query(CMGPIInterfaces.GPO, ServiceConnection.MakeAction("ProfileTags/{0}", DistinguishedName), "POST", this.NewTags);
+                    this.Connection.Query(CMGPIInterfaces.EditorialMan, ServiceConnection.MakeAction("ProfileTags/{0}", DistinguishedName), "POST", this.NewTags);
                     break;
                 default:
                     throw new NotImplementedException();

@@ -30,33 +30,33 @@ namespace CMGPIPS.Workflow
             switch (this.Action)
             {
                 case EditGPOAction.CheckOut:
-                    requestID = this.Connection.Query<BriteLix.Interfaces.AsyncOperationResult>(CMGPIInterfaces.GPO, ServiceConnection.MakeAction("CheckOut/{0}", DistinguishedName)).RequestID;
+                    requestID = this.Connection.Query<BriteLix.Interfaces.AsyncOperationResult>(CMGPIInterfaces.EditorialMan, ServiceConnection.MakeAction("CheckOut/{0}", DistinguishedName)).RequestID;
                     break;
                 case EditGPOAction.CheckIn:
-                    requestID = this.Connection.Query<BriteLix.Interfaces.AsyncOperationResult>(CMGPIInterfaces.GPO, ServiceConnection.MakeAction("CheckIn/{0}/{1}/{2}", DistinguishedName, VersionMajor, VersionMinor)).RequestID;
+                    requestID = this.Connection.Query<BriteLix.Interfaces.AsyncOperationResult>(CMGPIInterfaces.EditorialMan, ServiceConnection.MakeAction("CheckIn/{0}/{1}/{2}", DistinguishedName, VersionMajor, VersionMinor)).RequestID;
                     break;
                 case EditGPOAction.CancelCheckOut:
-                    requestID = this.Connection.Query<BriteLix.Interfaces.AsyncOperationResult>(CMGPIInterfaces.GPO, ServiceConnection.MakeAction("CancelCheckOut/{0}", DistinguishedName)).RequestID;
+                    requestID = this.Connection.Query<BriteLix.Interfaces.AsyncOperationResult>(CMGPIInterfaces.EditorialMan, ServiceConnection.MakeAction("CancelCheckOut/{0}", DistinguishedName)).RequestID;
                     break;
                 case EditGPOAction.StartEditing:
-                    string referencePath = this.Connection.Query<string>(CMGPIInterfaces.GPO, ServiceConnection.MakeAction("StartEditing/{0}", DistinguishedName));
+                    string referencePath = this.Connection.Query<string>(CMGPIInterfaces.EditorialMan, ServiceConnection.MakeAction("StartEditing/{0}", DistinguishedName));
                     this.WriteObject(referencePath);
                     break;
                 case EditGPOAction.StopEditing:
-                    this.Connection.Query(CMGPIInterfaces.GPO, ServiceConnection.MakeAction("StopEditing/{0}", DistinguishedName));
+                    this.Connection.Query(CMGPIInterfaces.EditorialMan, ServiceConnection.MakeAction("StopEditing/{0}", DistinguishedName));
                     break;
                 case EditGPOAction.CheckOutWithOverride:
-                    requestID = this.Connection.Query<BriteLix.Interfaces.AsyncOperationResult>(CMGPIInterfaces.GPO, ServiceConnection.MakeAction("CheckOut/{0}/SkipConsistencyCheck", DistinguishedName)).RequestID;
+                    requestID = this.Connection.Query<BriteLix.Interfaces.AsyncOperationResult>(CMGPIInterfaces.EditorialMan, ServiceConnection.MakeAction("CheckOut/{0}/SkipConsistencyCheck", DistinguishedName)).RequestID;
                     break;
                 case EditGPOAction.Restore:
-                    requestID = this.Connection.Query<BriteLix.Interfaces.AsyncOperationResult>(CMGPIInterfaces.GPO, ServiceConnection.MakeAction("CheckOut/{0}/Rollback", DistinguishedName)).RequestID;
+                    requestID = this.Connection.Query<BriteLix.Interfaces.AsyncOperationResult>(CMGPIInterfaces.EditorialMan, ServiceConnection.MakeAction("CheckOut/{0}/Rollback", DistinguishedName)).RequestID;
                     break;
                 case EditGPOAction.GetWMIFilter:
-                    string WMIFilter = this.Connection.Query<string>(CMGPIInterfaces.GPO, ServiceConnection.MakeAction("AssociatedWMIFilter/{0}", DistinguishedName));
+                    string WMIFilter = this.Connection.Query<string>(CMGPIInterfaces.EditorialMan, ServiceConnection.MakeAction("AssociatedWMIFilter/{0}", DistinguishedName));
                     this.WriteObject(WMIFilter);
                     break;
                 case EditGPOAction.SetWMIFilter:
-                    this.Connection.Query(CMGPIInterfaces.GPO, ServiceConnection.MakeAction("AssociatedWMIFilter/{0}", DistinguishedName), "POST", this.WMIFilterPath ?? string.Empty);
+                    this.Connection.Query(CMGPIInterfaces.EditorialMan, ServiceConnection.MakeAction("AssociatedWMIFilter/{0}", DistinguishedName), "POST", this.WMIFilterPath ?? string.Empty);
                     break;
                 default:
                     throw new NotImplementedException();

@@ -14,7 +14,7 @@ namespace CMGPIPS.Workflow
         {
             base.ProcessRecord();
 
-            ComparisonElement[] elems = this.Connection.Query<ComparisonElement[]>(CMGPIInterfaces.Editors, ServiceConnection.MakeAction("Settings/{0}", DistinguishedName));
+            ComparisonElement[] elems = this.Connection.Query<ComparisonElement[]>(CMGPIInterfaces.ApprovalMan, ServiceConnection.MakeAction("Settings/{0}", DistinguishedName));
             foreach (var elem in elems)
             {
                 this.WriteObject(elem);

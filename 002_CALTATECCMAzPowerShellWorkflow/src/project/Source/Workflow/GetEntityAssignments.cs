@@ -14,7 +14,7 @@ namespace CMGPIPS.Workflow
         {
             base.ProcessRecord();
 
-            AssignmentsContainer assignments = this.Connection.Query<AssignmentsContainer>(CMGPIInterfaces.GPO, ServiceConnection.MakeAction("ProfileAssignment/{0}", DistinguishedName));
+            AssignmentsContainer assignments = this.Connection.Query<AssignmentsContainer>(CMGPIInterfaces.EditorialMan, ServiceConnection.MakeAction("ProfileAssignment/{0}", DistinguishedName));
             this.WriteObject(assignments);
         }
     }

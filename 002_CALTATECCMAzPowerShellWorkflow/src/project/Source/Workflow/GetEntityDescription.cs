@@ -13,7 +13,7 @@ namespace CMGPIPS.Workflow
         {
             base.ProcessRecord();
 
-            string description = this.Connection.Query<string>(CMGPIInterfaces.GPO, ServiceConnection.MakeAction("Description/{0}", DistinguishedName));
+            string description = this.Connection.Query<string>(CMGPIInterfaces.EditorialMan, ServiceConnection.MakeAction("Description/{0}", DistinguishedName));
             this.WriteObject(description);
         }
     }

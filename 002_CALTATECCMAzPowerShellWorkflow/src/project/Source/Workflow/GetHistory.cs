@@ -15,11 +15,11 @@ namespace CMGPIPS.Workflow
         {
             base.ProcessRecord();
 
-            Guid requestId = this.Connection.Query<AsyncOperationResult>(CMGPIInterfaces.Editors, ServiceConnection.MakeAction("RequestHistory/{0}", DistinguishedName)).RequestID;
+            Guid requestId = this.Connection.Query<AsyncOperationResult>(CMGPIInterfaces.ApprovalMan, ServiceConnection.MakeAction("RequestHistory/{0}", DistinguishedName)).RequestID;
 
             while (true)
             {
-                HistoryEntries entries = this.Connection.Query<HistoryEntries>(CMGPIInterfaces.Editors, ServiceConnection.MakeAction("ReceiveHistory/{0}", requestId));
+                HistoryEntries entries = this.Connection.Query<HistoryEntries>(CMGPIInterfaces.ApprovalMan, ServiceConnection.MakeAction("ReceiveHistory/{0}", requestId));
                 foreach (HistoryEntry entry in entries.Entries)
                 {
                     this.WriteObject(entry);

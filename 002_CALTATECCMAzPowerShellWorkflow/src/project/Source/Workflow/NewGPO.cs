@@ -31,11 +31,11 @@ namespace CMGPIPS.Workflow
                 Checkout = this.Checkout
             };
 
-            System.Guid requestId = this.Connection.Query<AsyncOperationResult>(CMGPIInterfaces.GPO, "NewGPO", "POST", desc).RequestID;
+            System.Guid requestId = this.Connection.Query<AsyncOperationResult>(CMGPIInterfaces.EditorialMan, "NewGPO", "POST", desc).RequestID;
             RegisteredObjects results;
             do
             {
-                results = this.Connection.Query<RegisteredObjects>(CMGPIInterfaces.Deployment, ServiceConnection.MakeAction("ObjectsInRequest/{0}", requestId));
+                results = this.Connection.Query<RegisteredObjects>(CMGPIInterfaces.ObjectsMan, ServiceConnection.MakeAction("ObjectsInRequest/{0}", requestId));
 
                 foreach (var result in results.Descriptions)
                 {

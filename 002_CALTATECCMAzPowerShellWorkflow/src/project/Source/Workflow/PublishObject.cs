@@ -29,12 +29,12 @@ namespace CMGPIPS.Workflow
 
             if (this.Immediately)
             {
-                Guid requestId = this.Connection.Query<AsyncOperationResult>(CMGPIInterfaces.Editors, ServiceConnection.MakeAction("Deploy/{0}", DistinguishedName)).RequestID;
+                Guid requestId = this.Connection.Query<AsyncOperationResult>(CMGPIInterfaces.ApprovalMan, ServiceConnection.MakeAction("Deploy/{0}", DistinguishedName)).RequestID;
                 this.WaitForRequestCompletion(requestId);
             }
             else if (this.CancelDeployment)
             {
-                this.Connection.Query(CMGPIInterfaces.Editors, ServiceConnection.MakeAction("ScheduleDeployment/{0}", this.DistinguishedName), "DELETE");
+                this.Connection.Query(CMGPIInterfaces.ApprovalMan, ServiceConnection.MakeAction("ScheduleDeployment/{0}", this.DistinguishedName), "DELETE");
             }
             else
             {
@@ -44,7 +44,7 @@ namespace CMGPIPS.Workflow
                     Date = this.DeployDate.ToString("o")
                 };
 
-                this.Connection.Query(CMGPIInterfaces.Editors, ServiceConnection.MakeAction("ScheduleDeployment/{0}", DistinguishedName), "POST", plan);
+                this.Connection.Query(CMGPIInterfaces.ApprovalMan, ServiceConnection.MakeAction("ScheduleDeployment/{0}", DistinguishedName), "POST", plan);
             }
         }
     }

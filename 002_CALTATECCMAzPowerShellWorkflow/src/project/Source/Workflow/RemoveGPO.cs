@@ -14,7 +14,7 @@ namespace CMGPIPS.Workflow
         {
             base.ProcessRecord();
 
-            System.Guid requestId = this.Connection.Query<AsyncOperationResult>(CMGPIInterfaces.GPO, ServiceConnection.MakeAction("DeleteGPO/{0}", GPODistinguishedName)).RequestID;
+            System.Guid requestId = this.Connection.Query<AsyncOperationResult>(CMGPIInterfaces.EditorialMan, ServiceConnection.MakeAction("DeleteGPO/{0}", GPODistinguishedName)).RequestID;
             WaitForRequestCompletion(requestId);
         }
     }

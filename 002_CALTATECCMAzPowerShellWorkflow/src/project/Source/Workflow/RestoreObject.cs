@@ -18,7 +18,7 @@ namespace CMGPIPS.Workflow
         {
             base.ProcessRecord();
 
-            Guid requestId = this.Connection.Query<AsyncOperationResult>(CMGPIInterfaces.GPO, ServiceConnection.MakeAction("RequestRollback/{0}/{1}", DistinguishedName, VersionID)).RequestID;
+            Guid requestId = this.Connection.Query<AsyncOperationResult>(CMGPIInterfaces.EditorialMan, ServiceConnection.MakeAction("RequestRollback/{0}/{1}", DistinguishedName, VersionID)).RequestID;
             WaitForRequestCompletion(requestId);
         }
     }
