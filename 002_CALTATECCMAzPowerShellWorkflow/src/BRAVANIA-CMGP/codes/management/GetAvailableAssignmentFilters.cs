@@ -26,9 +26,9 @@ namespace CMGPIPS.Domains
             }
             else
             {
-                AzureADGroup aadGroup = Connection.Query<AzureADGroup>(CMGPIInterfaces.DomainsMan,
+                AssignmentFilter assignmentFilter = Connection.Query<AssignmentFilter>(CMGPIInterfaces.DomainsMan,
                    ServiceConnection.MakeAction("AssignmentFilterByID/{0}", Id));
-                WriteObject(aadGroup);
+                WriteObject(assignmentFilter);
             }
         }
     }

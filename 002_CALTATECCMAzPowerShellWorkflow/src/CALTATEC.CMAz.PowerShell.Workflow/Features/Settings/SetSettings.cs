@@ -45,7 +45,7 @@ namespace CMGPIPS.Settings
             Connection.Query(BriteLix.CMGPIInterfaces.SettingsMan,
                 ServiceConnection.MakeAction("Settings"),
                 ServiceConnection.POST,
-                settings);
+                (object)settings);
         }
 
         private Setting ProcessSetting(PSObject o)
