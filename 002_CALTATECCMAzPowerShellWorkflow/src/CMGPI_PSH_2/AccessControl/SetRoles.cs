@@ -19,7 +19,7 @@ namespace CMGPIPS.AccessControl
             {
                 imp_cont_dels[] sets = 
                     new DataContractJsonSerializer(typeof(imp_cont_dels[])).ReadObject(fs) as imp_cont_dels[];
-                this.Connection.Query(CMGPIInterfaces.ObjectsMan, "Delegations", "POST", body: sets);
+                this.Connection.Query(CMGPIInterfaces.ObjectsMan, "Delegations", "POST", body: (object)sets);
             }
         }
     }

@@ -19,7 +19,7 @@ namespace CMGPIPS.Objects
             var roles = Connection.Query<RegisteredObjectCurrentState[]>(BriteLix.CMGPIInterfaces.ObjectsMan,
                 "ObjectsStates",
                 ServiceConnection.POST,
-                DistinguishedNames);
+                (object)DistinguishedNames);
 
             foreach (var item in roles)
                 WriteObject(item);
