@@ -48,7 +48,7 @@ namespace CMGPIPS.Workflow
                             Enabled = bool.Parse(l.Properties["Enabled"].Value.ToString()),
                             Enforced = bool.Parse(l.Properties["Enforced"].Value.ToString()),
                         }).ToArray();
-                    this.Connection.Query(CMGPIInterfaces.EditorialMan, ServiceConnection.MakeAction("ContainerLinks/{0}", DistinguishedName), "POST", linksToSet);
+                    this.Connection.Query(CMGPIInterfaces.EditorialMan, ServiceConnection.MakeAction("ContainerLinks/{0}", DistinguishedName), "POST", (object)linksToSet);
                     break;
                 case EditContainerAction.GetLinks:
                     ContainerLinkDescription[] ContainerLinks = this.Connection.Query<ContainerLinkDescription[]>(CMGPIInterfaces.EditorialMan, ServiceConnection.MakeAction("ContainerLinks/{0}", DistinguishedName));

@@ -56,7 +56,7 @@ namespace CMGPIPS.Workflow
                     }
                     break;
                 case EditEntityAction.SetTags:
-                    this.Connection.Query(CMGPIInterfaces.EditorialMan, ServiceConnection.MakeAction("ProfileTags/{0}", DistinguishedName), "POST", this.NewTags);
+                    this.Connection.Query(CMGPIInterfaces.EditorialMan, ServiceConnection.MakeAction("ProfileTags/{0}", DistinguishedName), "POST", (object)this.NewTags);
                     break;
                 default:
                     throw new NotImplementedException();
