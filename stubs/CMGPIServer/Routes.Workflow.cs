@@ -191,21 +191,15 @@ public partial class Routes
     }
 
     // ---- ApprovalMan
-    public object ApprovalMan_Approve(Call c)
-    {
-        var item = _store.Controlled(c["distinguishedName"]);
-        Require(item, s => s.ApprovalStatus == WaitingApproval, "waiting for approval");
-        item.Ro.CurrentApprover = c.User;
-        Set(c, item, CheckedIn, Approved, CMGPIOperationType.Approve);
-        return null;
-    }
+    public object ApprovalMan_Approve(Call c) => Decide(c, Approved, CMGPIOperationType.Approve);
+    public object ApprovalMan_Reject(Call c) => Decide(c, Rejected, CMGPIOperationType.Reject);
 
-    public object ApprovalMan_Reject(Call c)
+    private object Decide(Call c, WorkflowApprovalStatus decision, CMGPIOperationType operation)
     {
         var item = _store.Controlled(c["distinguishedName"]);
         Require(item, s => s.ApprovalStatus == WaitingApproval, "waiting for approval");
         item.Ro.CurrentApprover = c.User;
-        Set(c, item, CheckedIn, Rejected, CMGPIOperationType.Reject);
+        Set(c, item, CheckedIn, decision, operation);
         return null;
     }
 

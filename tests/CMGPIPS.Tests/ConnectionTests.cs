@@ -20,11 +20,7 @@ public class ModuleTests : StandInTest
     [Fact]
     public void ConnectToAPortWhereNothingListensFails()
     {
-        var listener = new System.Net.Sockets.TcpListener(System.Net.IPAddress.Loopback, 0);
-        listener.Start();
-        int closed = ((System.Net.IPEndPoint)listener.LocalEndpoint).Port;
-        listener.Stop();
-        Assert.Contains("Connection refused", Fails($"Connect-CMServer -Server localhost -Port {closed} -UseBackend"));
+        Assert.Contains("Connection refused", Fails($"Connect-CMServer -Server localhost -Port {FreePort()} -UseBackend"));
     }
 
     [Fact]

@@ -53,7 +53,7 @@ public abstract class StandInTest : IDisposable
     private static string Metadata(string key) =>
         typeof(StandInTest).Assembly.GetCustomAttributes<AssemblyMetadataAttribute>().Single(a => a.Key == key).Value;
 
-    private static int FreePort()
+    protected static int FreePort()
     {
         var listener = new TcpListener(IPAddress.Loopback, 0);
         listener.Start();
