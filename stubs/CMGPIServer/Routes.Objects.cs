@@ -15,7 +15,7 @@ public partial class Routes
     private static T Parse<T>(string value) where T : struct, Enum =>
         Enum.TryParse<T>(value, true, out var result) ? result : throw new Refusal(HttpStatusCode.BadRequest, $"{value} is not a {typeof(T).Name}");
 
-    private static AsyncOperationResult Done(Store store) => store.NewRequest(null, 1);
+    private AsyncOperationResult Done() => _store.NewRequest(null, 1);
 
     // ---- object requests
     private AsyncOperationResult Of(params AvailableTypes[][] types) => _store.Objects(_store.Seen.Where(i => types.Any(t => t.Contains(i.Ro.ObjectType))));
@@ -65,21 +65,23 @@ public partial class Routes
 
     private AsyncOperationResult Control(Call c, string[] dns, bool take, bool force)
     {
-        foreach (var dn in dns) Control(c, dn, null, take, force);
-        return Done(_store);
+        foreach (var dn in dns) SetControl(c, dn, null, take, force);
+        return Done();
     }
 
     private AsyncOperationResult Control(Call c, string dn, AvailableTypes[] types, bool take, bool force = false)
+    {
+        SetControl(c, dn, types, take, force);
+        return Done();
+    }
+
+    private void SetControl(Call c, string dn, AvailableTypes[] types, bool take, bool force)
     {
         var item = _store.Find(dn);
         if (types != null && !types.Contains(item.Ro.ObjectType))
             throw new Refusal(HttpStatusCode.BadRequest, $"{dn} is a {item.Ro.ObjectType}");
         if (take)
-        {
-            item.Ro.ObjectState = State.Controlled;
-            item.EverControlled = true;
-            if (item.Versions.Count == 0) Store(c, item, 1, 0, CMGPIOperationType.TakeControl);
-        }
+            TakeControl(c, item, CMGPIOperationType.TakeControl);
         else
         {
             if (!force && item.Ro.ObjectStatus.InWork())
@@ -88,7 +90,14 @@ public partial class Routes
             item.Ro.ObjectStatus = new Status(WorkflowEditStatus.InProduction, WorkflowApprovalStatus.NotAvailable);
         }
         _store.Record(c, take ? CMGPIOperationType.TakeControl : CMGPIOperationType.UntakeControl, item);
-        return Done(_store);
+    }
+
+    /// <summary>Controlled, with a first stored version 1.0.</summary>
+    private void TakeControl(Call c, Item item, CMGPIOperationType operation)
+    {
+        item.Ro.ObjectState = State.Controlled;
+        item.EverControlled = true;
+        if (item.Versions.Count == 0) Store(c, item, 1, 0, operation);
     }
 
     /// <summary>Stores a version of the object's settings.</summary>
@@ -116,7 +125,7 @@ public partial class Routes
         var old = item.Ro.Name;
         item.Ro.Name = Body<string>(c);
         _store.Record(c, CMGPIOperationType.RenameObject, item, $"renamed from {old}");
-        return Done(_store);
+        return Done();
     }
 
     // ---- GPO lifecycle
@@ -128,7 +137,7 @@ public partial class Routes
         var dn = $"CN={{{Guid.NewGuid().ToString().ToUpper()}}},CN=Policies,CN=System,{string.Join(",", domain.FQDN.Split('.').Select(p => "DC=" + p))}";
         var item = _store.NewItem(d.Name, dn, AvailableTypes.GPO, domain);
         if (!string.IsNullOrWhiteSpace(d.TemplateDN)) item.Settings = _store.Find(d.TemplateDN).Settings.ToList();
-        Control(c, dn, TypesGPO, true);
+        TakeControl(c, item, CMGPIOperationType.CreateGPO);
         _store.Record(c, CMGPIOperationType.CreateGPO, item);
         if (d.Checkout) CheckOut(c, item);
         return _store.Objects(new[] { item });
@@ -144,7 +153,7 @@ public partial class Routes
         foreach (var container in _store.Items.Where(i => i.LinkDetails.RemoveAll(l => Same(l.TargetDistinguishedName, item.DN)) > 0))
             item.UnlinkedFrom.Add(container.DN);
         _store.Record(c, CMGPIOperationType.DeleteGPO, item);
-        return Done(_store);
+        return Done();
     }
 
     public AsyncOperationResult ObjectsMan_Undelete(Call c) => Undelete(c, false);
@@ -160,7 +169,7 @@ public partial class Routes
             foreach (var container in item.UnlinkedFrom.Select(_store.Find))
                 container.LinkDetails.Add(new ContainerLinkDescription { TargetDistinguishedName = item.DN, Enabled = true });
         _store.Record(c, CMGPIOperationType.Undelete, item, withLinks ? "with links" : null);
-        return Done(_store);
+        return Done();
     }
 
     // ---- administrative containers
@@ -275,7 +284,7 @@ public partial class Routes
         var item = _store.Find(c["distinguishedName"]);
         item.SystemDelegations = Body<SystemDelegation[]>(c).ToList();
         _store.Record(c, CMGPIOperationType.SetSystemDelegation, item, $"{item.SystemDelegations.Count} system delegations");
-        return Done(_store);
+        return Done();
     }
 
     // ---- users and system roles (FormsAuth serves ICMGPIUserMan)

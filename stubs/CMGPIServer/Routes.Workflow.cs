@@ -45,20 +45,20 @@ public partial class Routes
     public AsyncOperationResult EditorialMan_CheckOut(Call c)
     {
         CheckOut(c, _store.Controlled(c["distinguishedName"]));
-        return Done(_store);
+        return Done();
     }
 
     public AsyncOperationResult EditorialMan_CheckOutWithoutConsistencyCheck(Call c)
     {
         CheckOut(c, _store.Controlled(c["distinguishedName"]), null, CMGPIOperationType.CheckOutWithoutConsistencyCheck);
-        return Done(_store);
+        return Done();
     }
 
     public AsyncOperationResult EditorialMan_RollbackToLatest(Call c)
     {
         var item = _store.Controlled(c["distinguishedName"]);
         CheckOut(c, item, LastStored(item), CMGPIOperationType.IssueRollback);
-        return Done(_store);
+        return Done();
     }
 
     public AsyncOperationResult EditorialMan_RequestRollback(Call c)
@@ -67,7 +67,7 @@ public partial class Routes
         var version = item.Versions.FirstOrDefault(v => Guid.Parse(v.Entry.ID) == Guid.Parse(c["versionID"]));
         if (version.Entry == null) throw new Refusal(HttpStatusCode.NotFound, $"{item.DN} has no version {c["versionID"]}");
         CheckOut(c, item, version.Settings, CMGPIOperationType.IssueRollback);
-        return Done(_store);
+        return Done();
     }
 
     public AsyncOperationResult EditorialMan_CancelCheckOut(Call c)
@@ -77,7 +77,7 @@ public partial class Routes
         item.Settings = LastStored(item).ToList();
         item.Ro.CurrentEditor = null;
         Set(c, item, InProduction, NotAvailable, CMGPIOperationType.CancelCheckOut);
-        return Done(_store);
+        return Done();
     }
 
     public string EditorialMan_StartEditing(Call c)
@@ -102,7 +102,7 @@ public partial class Routes
         Require(item, IsCheckedOut, "checked out");
         Store(c, item, int.Parse(c["versionMajor"]), int.Parse(c["versionMinor"]), CMGPIOperationType.CheckIn);
         Set(c, item, CheckedIn, WaitingApproval, CMGPIOperationType.CheckIn);
-        return Done(_store);
+        return Done();
     }
 
     public ContainerLinkDescription[] EditorialMan_ProcessContainerLinks(Call c)
@@ -217,7 +217,7 @@ public partial class Routes
         var item = _store.Controlled(c["distinguishedName"]);
         Require(item, s => s.ApprovalStatus == Approved, "approved");
         Set(c, item, InProduction, Deployed, CMGPIOperationType.Deploy);
-        return Done(_store);
+        return Done();
     }
 
     public object ApprovalMan_ScheduleDeployment(Call c)
