@@ -56,8 +56,9 @@ public class ContainerEditingTests : WorkflowTest
         Assert.Contains("is not under control", Fails(Edit("Edit-CMContainer", "CheckOut", Workstations)));
         Run($"Register-CMContainer -ContainerDistinguishedName '{Workstations}'");
         Run(Edit("Edit-CMContainer", "CheckOut", Workstations));
-        Run(Edit("Edit-CMContainer", "SetLinks", Workstations, $"-Links @([pscustomobject]@{{TargetDistinguishedName='{Baseline}';Enabled=$true;Enforced=$false}}, " +
-            $"[pscustomobject]@{{TargetDistinguishedName='{DefaultPolicy}';Enabled=$false;Enforced=$true}})"));
+        Run(Edit("Edit-CMContainer", "SetLinks", Workstations, $"-Links @([pscustomobject]@{{TargetDistinguishedName='{Baseline}';Enabled=$true;Enforced=$false}})"));
+        Run($"$l = {Edit("Edit-CMContainer", "GetLinks", Workstations)}; " +
+            Edit("Edit-CMContainer", "SetLinks", Workstations, $"-Links (@($l) + [pscustomobject]@{{TargetDistinguishedName='{DefaultPolicy}';Enabled=$false;Enforced=$true}})"));
         var links = Run(Edit("Edit-CMContainer", "GetLinks", Workstations));
         Assert.Equal(new[] { "corp.example.com/Workstation Baseline", "corp.example.com/Default Domain Policy" }, links.Select(l => l.Properties["CanonicalName"].Value));
         Assert.Equal(new object[] { false, true }, links.Select(l => l.Properties["Enforced"].Value));
@@ -180,7 +181,7 @@ public class AuditTests : WorkflowTest
         var events = Run<OperationStatus>("Get-CMEvents -Filter @{ObjectName='baseline'; Actions=@('TakeControl','Approve'); FieldToSort='Operation'; SortAscending=$false}");
         Assert.Equal(new[] { CMGPIOperationType.TakeControl, CMGPIOperationType.Approve }, events.Select(e => e.Operation));
         Assert.All(events, e => Assert.Equal(("Workstation Baseline", "CORP\\admin"), (e.ObjectName, e.User)));
-        Assert.Equal(3, Run<DataCounter>("Get-CMEvents -Filter @{Actions=@('TakeControl','Approve')} -CountOnly").Single().Total);
+        Assert.Equal(3, Run<DataCounter>("Get-CMEvents -Filter @{Actions=@('TakeControl','Approve'); Locations=@('corp.example.com')} -CountOnly").Single().Total);
         Assert.Contains("is no field", Fails("Get-CMEvents -Filter @{FieldToSort='Colour'}"));
 
         var history = Run<OperationStatus>($"Get-CMEvents -Filter @{{}} -WorkflowHistory -DistinguishedName '{Baseline}'");

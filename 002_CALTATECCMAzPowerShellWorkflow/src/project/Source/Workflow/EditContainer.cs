@@ -56,7 +56,7 @@ namespace CMGPIPS.Workflow
                     {
                         PSObject cmLink = new PSObject(new
                         {
-                            DistinguishedName = link.TargetDistinguishedName,
+                            TargetDistinguishedName = link.TargetDistinguishedName,
                             CanonicalName = link.TargetCanonicalName,
                             Enabled = link.Enabled,
                             Enforced = link.Enforced
