@@ -100,7 +100,7 @@ public partial class Routes
         if (item.Versions.Count == 0) Store(c, item, 1, 0, operation);
     }
 
-    /// <summary>Stores a version of the object's settings.</summary>
+    /// <summary>Stores a version of what the cmdlets can edit of the object.</summary>
     private HistoryEntry Store(Call c, Item item, int major, int minor, CMGPIOperationType operation)
     {
         var entry = new HistoryEntry
@@ -108,7 +108,7 @@ public partial class Routes
             ID = Guid.NewGuid().ToString(), VersionMajor = major, VersionMinor = minor, Author = c.User, ChangeDate = DateTime.UtcNow.ToString("o"),
             InitialOperationType = operation, ExtEditorComment = item.Ro.ExtEditorComment,
         };
-        item.Versions.Add((entry, item.Settings.ToArray()));
+        item.Versions.Add(new Stored(entry, item.Settings.ToArray(), item.LinkDetails.ToArray(), item.Ro.BlockGPOInheritance, item.Ro.WMIFilter));
         item.Ro.Version = entry.Version;
         return entry;
     }

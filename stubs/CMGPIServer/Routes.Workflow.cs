@@ -29,17 +29,17 @@ public partial class Routes
         _store.Record(c, operation, item);
     }
 
-    private void CheckOut(Call c, Item item, ComparisonElement[] settings = null, CMGPIOperationType operation = CMGPIOperationType.CheckOut)
+    private void CheckOut(Call c, Item item, Stored version = null, CMGPIOperationType operation = CMGPIOperationType.CheckOut)
     {
         Require(item, s => !IsCheckedOut(s), "free to check out");
-        if (settings != null) item.Settings = settings.ToList();
+        version?.Restore(item);
         item.Ro.CurrentEditor = c.User;
         item.Ro.CurrentApprover = null;
         item.Ro.Plan = null;
         Set(c, item, CheckedOut, NotAvailable, operation);
     }
 
-    private ComparisonElement[] LastStored(Item item) => item.Versions.Last().Settings;
+    private Stored LastStored(Item item) => item.Versions.Last();
 
     // ---- EditorialMan
     public AsyncOperationResult EditorialMan_CheckOut(Call c)
@@ -65,8 +65,8 @@ public partial class Routes
     {
         var item = _store.Controlled(c["distinguishedName"]);
         var version = item.Versions.FirstOrDefault(v => Guid.Parse(v.Entry.ID) == Guid.Parse(c["versionID"]));
-        if (version.Entry == null) throw new Refusal(HttpStatusCode.NotFound, $"{item.DN} has no version {c["versionID"]}");
-        CheckOut(c, item, version.Settings, CMGPIOperationType.IssueRollback);
+        if (version == null) throw new Refusal(HttpStatusCode.NotFound, $"{item.DN} has no version {c["versionID"]}");
+        CheckOut(c, item, version, CMGPIOperationType.IssueRollback);
         return Done();
     }
 
@@ -74,7 +74,7 @@ public partial class Routes
     {
         var item = _store.Controlled(c["distinguishedName"]);
         Require(item, IsCheckedOut, "checked out");
-        item.Settings = LastStored(item).ToList();
+        LastStored(item).Restore(item);
         item.Ro.CurrentEditor = null;
         Set(c, item, InProduction, NotAvailable, CMGPIOperationType.CancelCheckOut);
         return Done();

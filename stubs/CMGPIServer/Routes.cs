@@ -114,7 +114,7 @@ public partial class Routes
             _store.Saml = Body<AppRegistrationMaterial>(c);
             _store.Record(c, CMGPIOperationType.InitService, null, "SSO app registration set", _store.Saml.TenantId, _store.Saml.TenantId);
         }
-        return _store.Saml;
+        return _store.Saml ?? throw new Refusal(HttpStatusCode.NotFound, "no SSO app registration is set");
     }
 
     public IntuneTag[] DomainsMan_AvailableTags(Call c) => _store.RegisteredTenants.SelectMany(t => t.Tags ?? new IntuneTag[0]).ToArray();
@@ -228,7 +228,8 @@ public partial class Routes
             CheckedOut = items.Count(o => o.ObjectStatus.EditStatus is WorkflowEditStatus.CheckedOut or WorkflowEditStatus.Editing),
             WaitingForApproval = Approval(WorkflowApprovalStatus.WaitingApproval), Approved = Approval(WorkflowApprovalStatus.Approved),
             Rejected = Approval(WorkflowApprovalStatus.Rejected), Deployed = Approval(WorkflowApprovalStatus.Deployed),
-            ScheduledToDeploy = Approval(WorkflowApprovalStatus.ScheduledForDeployment),
+            ScheduledToDeploy = Approval(WorkflowApprovalStatus.ScheduledForDeployment), OverdueForApproval = Approval(WorkflowApprovalStatus.OverdueForApproval),
+            WaitingForDeployment = items.Count(o => o.ObjectStatus.EditStatus == WorkflowEditStatus.AwaitingDeployed),
             ChangedLastWeek = items.Count(o => o.LastUpdated != o.Created && DateTime.Parse(o.LastUpdated).ToUniversalTime() > weekAgo),
         };
     }

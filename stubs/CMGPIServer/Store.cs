@@ -12,12 +12,25 @@ public class Item
     public string Tenant;
     public IntunePlatformType Platform;
     public List<ComparisonElement> Settings = new();
-    public List<(HistoryEntry Entry, ComparisonElement[] Settings)> Versions = new();
+    public List<Stored> Versions = new();
     public List<SystemDelegation> SystemDelegations = new();
     public List<ContainerLinkDescription> LinkDetails = new();
     public List<string> UnlinkedFrom = new();
     public bool Removed, EverControlled;
     public string DN => Ro.DistinguishedName;
+}
+
+/// <summary>A stored version of an object: its history entry and what the cmdlets can edit.</summary>
+public record Stored(HistoryEntry Entry, ComparisonElement[] Settings, ContainerLinkDescription[] Links, bool? Block, WMIFilter WMIFilter)
+{
+    /// <summary>Sets the object back to this version.</summary>
+    public void Restore(Item item)
+    {
+        item.Settings = Settings.ToList();
+        item.LinkDetails = Links.ToList();
+        item.Ro.BlockGPOInheritance = Block;
+        item.Ro.WMIFilter = WMIFilter;
+    }
 }
 
 public class Store
