@@ -53,6 +53,7 @@ public class RuleTests
         Assert.True(group == new Assignment { AssignmentType = AssignmentType.Exclusion, AzureADGroupID = "g1", FilteringType = FilteringType.None, FilterID = "" });
         Assert.True(group != new Assignment { AssignmentType = AssignmentType.Inclusion, AzureADGroupID = "g1", FilteringType = FilteringType.None, FilterID = "" });
         Assert.False(group == null);
+        Assert.Single(new HashSet<Assignment> { new Assignment { AssignmentType = AssignmentType.AllDevices }, new Assignment { AssignmentType = AssignmentType.AllDevices } });
     }
 
     [Fact]

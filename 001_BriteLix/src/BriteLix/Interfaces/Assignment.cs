@@ -75,9 +75,9 @@ namespace BriteLix.Interfaces
 		public override int GetHashCode()
 		{
 			return AssignmentType.GetHashCode() ^
-				AzureADGroupID.GetHashCode() ^
+				(AzureADGroupID?.GetHashCode() ?? 0) ^
 				FilteringType.GetHashCode() ^
-				FilterID.GetHashCode() ^
+				(FilterID?.GetHashCode() ?? 0) ^
 				397;
 		}
 
