@@ -13,8 +13,11 @@ public class ModuleTests : StandInTest
     public void ImportsAllCmdletsAndRefusesToRunBeforeConnecting()
     {
         Assert.Equal(86, Run<int>("(Get-Command -Module CMGPIPS).Count").Single());
+        Run($"$c = Connect-CMServer -Server localhost -Port {Port} -UseBackend");
         typeof(ConnectServer).GetProperty(nameof(ConnectServer.Connection)).SetValue(null, null);   // a session that never connected
         Assert.Contains("not valid due to the current state", Fails("Get-CMDomain"));
+        Run($"Add-CMDomain -Domain {Corp} -Connection $c");   // unless it is given a connection
+        Assert.Equal(Corp, Run<DomainDescription>("Get-CMDomain -Connection $c").Single().FQDN);
     }
 
     [Fact]
@@ -65,7 +68,7 @@ public class SettingsTests : StandInTest
 
         var smtp = Path.GetTempFileName();
         File.WriteAllText(smtp, "{\"Server\":\"smtp.example.com\",\"Port\":\"25\",\"FromAddress\":\"cmgpi@example.com\",\"UseSSL\":true}");
-        Run($"Set-CMSMTPSettings -SMTPSettingsPath '{smtp}'; Test-CMSMTPSettings -SMTPSettingsPath '{smtp}'");
+        Run($"Set-Location '{Path.GetDirectoryName(smtp)}'; Set-CMSMTPSettings -SMTPSettingsPath '{Path.GetFileName(smtp)}'; Test-CMSMTPSettings -SMTPSettingsPath '{Path.GetFileName(smtp)}'");
         Assert.Equal("smtp.example.com", Run<SMTPSettings>("Get-CMSMTPSettings").Single().Server);
         File.WriteAllText(smtp, "{\"Server\":\"\",\"FromAddress\":\"cmgpi@example.com\"}");
         Assert.Contains("SMTP server and the from address must be set", Fails($"Test-CMSMTPSettings -SMTPSettingsPath '{smtp}'"));

@@ -124,7 +124,7 @@ public class ObjectRolesTests : StandInTest
         var file = Path.GetTempFileName();
         File.WriteAllText(file, $@"[{{""DistinguishedName"":""{Baseline}"",""Delegations"":[{{""Login"":""CORP\\editor"",""Role"":""Approver"",""Provider"":0}}]}},
             {{""DistinguishedName"":""{Workstations}"",""Delegations"":[{{""Login"":""CORP\\editor"",""Role"":""Approver"",""Provider"":0}},{{""Login"":""CORP\\admin"",""Role"":""Editor"",""Provider"":0}}]}}]");
-        Run($"Set-CMRoles -DelegationsPath '{file}'");
+        Run($"Set-Location '{Path.GetDirectoryName(file)}'; Set-CMRoles -DelegationsPath '{Path.GetFileName(file)}'");
         Assert.Equal("Approver", Run<UserRole>($"Get-CMAssociatedUsers -ItemDistinguishedName '{Baseline}'").Single().Role);
         Assert.Equal(2, Run($"Get-CMAssociatedUsers -ItemDistinguishedName '{Workstations}'").Count);
         Assert.Equal("CORP\\admin", Run<UserRole>($"Get-CMCollisions -ContainerDistinguishedName '{Baseline}' -ObjectDistinguishedName '{Workstations}'").Single().Login);

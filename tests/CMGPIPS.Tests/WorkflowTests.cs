@@ -182,6 +182,7 @@ public class AuditTests : WorkflowTest
         Assert.Equal(new[] { CMGPIOperationType.TakeControl, CMGPIOperationType.Approve }, events.Select(e => e.Operation));
         Assert.All(events, e => Assert.Equal(("Workstation Baseline", "CORP\\admin"), (e.ObjectName, e.User)));
         Assert.Equal(3, Run<DataCounter>("Get-CMEvents -Filter @{Actions=@('TakeControl','Approve'); Locations=@('corp.example.com')} -CountOnly").Single().Total);
+        Assert.Equal(2, Run<DataCounter>("Get-CMEvents -Filter @{Actions='TakeControl'; Locations='corp.example.com'} -CountOnly").Single().Total);
         Assert.Contains("is no field", Fails("Get-CMEvents -Filter @{FieldToSort='Colour'}"));
 
         var history = Run<OperationStatus>($"Get-CMEvents -Filter @{{}} -WorkflowHistory -DistinguishedName '{Baseline}'");
@@ -205,6 +206,7 @@ public class MigrationTests : WorkflowTest
             "Set-CMSettingsInSettingsCatalog -Settings $good,$bad");
         Assert.Equal(new[] { PossibleOperationStates.Success, PossibleOperationStates.Failed }, results.Select(r => r.FinalState));
         Assert.Contains("no settings catalog profile", results[1].Description);
+        Assert.Null(Run<DataItem>("(New-CMSettingInSettingsCatalog -SettingsCatalogDistinguishedName x -IntuneSettingId y -Data ([pscustomobject]@{url=$null})).Data").Single().Value);
         var moved = Run<ComparisonElement>($"Get-CMContainment -DistinguishedName '{EdgeProfile}'").Last();
         Assert.Equal(("Configure the home page URL", "url", "https://intranet"), (moved.Name, moved.SettingsAdd.Single().Name, (string)moved.SettingsAdd.Single().Values.Single()));
     }

@@ -104,7 +104,7 @@ namespace CMGPIPS.Audit
                 MaxDateTime = dictFilter.ContainsKey(_maxDateTimeField) ? dictFilter[_maxDateTimeField].ToString() : null,
                 Actions = GetEnumArrField<OpType>(dictFilter, _actionsField),
                 ObjectName = dictFilter.ContainsKey(_objectNameField) ? dictFilter[_objectNameField].ToString() : null,
-                Locations = dictFilter.ContainsKey(_locationsField) ? ((object[])dictFilter[_locationsField]).Select(s => s.ToString()).ToArray() : null,
+                Locations = dictFilter.ContainsKey(_locationsField) ? LanguagePrimitives.ConvertTo<object[]>(dictFilter[_locationsField]).Select(s => s.ToString()).ToArray() : null,
                 PossibleStatuses = GetEnumArrField<BriteLix.Interfaces.PossibleOperationStates>(dictFilter, _possibleStatusesField),
                 User = dictFilter.ContainsKey(_userField) ? dictFilter[_userField].ToString() : null,
                 Version = dictFilter.ContainsKey(_versionField) ? dictFilter[_versionField].ToString() : null,
@@ -122,7 +122,7 @@ namespace CMGPIPS.Audit
         private T[] GetEnumArrField<T>(Dictionary<string, object> filter, string key)
         {
             return filter.ContainsKey(key)
-                ? ((object[])filter[key]).Select(s => (T)Enum.Parse(typeof(T), s.ToString())).ToArray()
+                ? LanguagePrimitives.ConvertTo<object[]>(filter[key]).Select(s => (T)Enum.Parse(typeof(T), s.ToString())).ToArray()
                 : null;
         }
     }

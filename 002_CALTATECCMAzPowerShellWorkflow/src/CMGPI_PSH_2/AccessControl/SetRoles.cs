@@ -15,7 +15,7 @@ namespace CMGPIPS.AccessControl
         protected override void ProcessRecord()
         {
             base.ProcessRecord();
-            using (FileStream fs = File.OpenRead(this.DelegationsPath))
+            using (FileStream fs = File.OpenRead(this.GetUnresolvedProviderPathFromPSPath(this.DelegationsPath)))
             {
                 imp_cont_dels[] sets = 
                     new DataContractJsonSerializer(typeof(imp_cont_dels[])).ReadObject(fs) as imp_cont_dels[];

@@ -9,7 +9,7 @@ using System.Threading;
 
 namespace CMGPIPS
 {
-    public class CMCmdlet : Cmdlet
+    public class CMCmdlet : PSCmdlet
     {
         private const int _timeToWaitMs = 1000;
         private const int _maxRetries = 60;
@@ -21,12 +21,16 @@ namespace CMGPIPS
         {
             if (this.Connection == null)
             {
-                if (ConnectServer.Connection == null)
-                {
-                    throw new InvalidOperationException();
-                }
-
                 this.Connection = ConnectServer.Connection;
+            }
+        }
+
+        protected override void BeginProcessing()
+        {
+            // The -Connection parameter is bound after the constructor: check the connection in use here
+            if (this.Connection == null)
+            {
+                throw new InvalidOperationException();
             }
         }
 

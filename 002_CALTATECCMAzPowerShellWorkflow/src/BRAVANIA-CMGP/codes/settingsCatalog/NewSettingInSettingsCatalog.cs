@@ -27,7 +27,7 @@ namespace CMGPIPS.Migration
                          return new DataItem()
                          {
                              Name = i.Name,
-                             Value = i.Value.ToString()
+                             Value = i.Value?.ToString()
                          };
                      }).ToArray()
             };

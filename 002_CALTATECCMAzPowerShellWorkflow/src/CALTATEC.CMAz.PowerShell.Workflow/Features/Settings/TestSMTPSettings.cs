@@ -20,7 +20,7 @@ namespace CMGPIPS.Settings
 		{
 			base.ProcessRecord();
 
-			using (var fs = File.OpenRead(SMTPSettingsPath))
+			using (var fs = File.OpenRead(GetUnresolvedProviderPathFromPSPath(SMTPSettingsPath)))
 			{
 				var serializer = new DataContractJsonSerializer(typeof(SMTPSettings));
 				var stms = serializer.ReadObject(fs) as SMTPSettings;
