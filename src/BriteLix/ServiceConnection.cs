@@ -50,22 +50,21 @@ namespace BriteLix
                 request.UseDefaultCredentials = true;
             } else {
                 if (!string.IsNullOrWhiteSpace(_authCookie)) {
-                    request.Headers.Add(string.Format("{0}: {1}", "Cookie", _authCookie));
+                    request.Headers.Add(string.Format("{0}: {1}", Headers.Cookie, _authCookie));
                 }
             }
 
             request.Method = method;
 
-            if ("GET" != method && 0 < arguments.Length) {
-                if ("POST" == method && 1 == arguments.Length && arguments[0] is Stream) {
+            if (GET != method && 0 < arguments.Length) {
+                if (POST == method && 1 == arguments.Length && arguments[0] is Stream) {
                     PostStream(request, arguments[0] as Stream);
                 } else {
-                    request.ContentType = "application/json; charset=utf-8";
+                    request.ContentType = ContentTypes.JsonUtf8;
 
                     using (Stream requestStream = request.GetRequestStream()) { 
                         foreach (var argument in arguments) {
-                            var keyValueType = argument.GetType();
-                            new DataContractJsonSerializer(keyValueType).WriteObject(requestStream, argument);
+                            new DataContractJsonSerializer(argument.GetType()).WriteObject(requestStream, argument);
                         }
                     }
                 }
@@ -80,8 +79,8 @@ namespace BriteLix
                 throw;
             }
 
-            if (response.Headers.AllKeys.Contains("Set-Cookie")) {
-                _authCookie = response.Headers["Set-Cookie"];
+            if (response.Headers.AllKeys.Contains(Headers.SetCookie)) {
+                _authCookie = response.Headers[Headers.SetCookie];
             }
 
             return response.GetResponseStream();
@@ -97,7 +96,7 @@ namespace BriteLix
         #region Connection Types
 
         public void ConnectWithWindowsAuthentication() {
-            Query(CMGPIInterfaces.WinAuth, "Login", "GET");
+            Query(CMGPIInterfaces.WinAuth, "Login", GET);
         }
 
         public void ConnectWithCredential(NetworkCredential credential) {
@@ -106,7 +105,7 @@ namespace BriteLix
                 Password = credential.Password
             };
 
-            Query(CMGPIInterfaces.FormsAuth, "Login", "POST", loginPas);
+            Query(CMGPIInterfaces.FormsAuth, "Login", POST, loginPas);
         }
 
         public void ConnectWithAzureAD() {
@@ -114,7 +113,7 @@ namespace BriteLix
 
             string SAMLtoken = AzureADLogin.GetAzureADToken(tenantID, appID);
 
-            Query(CMGPIInterfaces.SamlAuth, "Login", "POST",
+            Query(CMGPIInterfaces.SamlAuth, "Login", POST,
                 new SamlResponse() { idToken = SAMLtoken }
             );
         }
@@ -157,11 +156,11 @@ namespace BriteLix
         }
 
         private void GetSSOSettings(out string frontEndBaseURI, out string appID, out string tenantID) {
-            var settings = Query<Setting[]>(CMGPIInterfaces.SettingsMan, "SettingsCollection/FrontendBaseURI,SSOApplicationID,SSOTenantId", "GET");
+            var settings = Query<Setting[]>(CMGPIInterfaces.SettingsMan, "SettingsCollection/FrontendBaseURI,SSOApplicationID,SSOTenantId", GET);
             frontEndBaseURI = settings.Where(s => 0 == string.Compare(s.Id, "FrontendBaseURI", true)).Single().Value;
 
             AppRegistrationMaterial registration =
-                Query<AppRegistrationMaterial>(CMGPIInterfaces.DomainsMan, "SAMLRegistration", "GET");
+                Query<AppRegistrationMaterial>(CMGPIInterfaces.DomainsMan, "SAMLRegistration", GET);
             appID = registration.AppId;
             tenantID = registration.TenantId;
         }

@@ -6,12 +6,12 @@ namespace BriteLix.Interfaces
 {
     public enum WorkflowEditStatus
     {        
-        InProduction     = (Int32) 0,
-        CheckedOut       = (Int32) 1,
-        Editing          = (Int32) 2,
-        CheckedIn        = (Int32) 3,
-        AwaitingDeployed = (Int32) 4,
-        Deleted          = (Int32) 5,
-        RollbackRequested= (Int32) 6
+        InProduction     = 0,
+        CheckedOut       = 1,
+        Editing          = 2,
+        CheckedIn        = 3,
+        AwaitingDeployed = 4,
+        Deleted          = 5,
+        RollbackRequested= 6
     }
 }

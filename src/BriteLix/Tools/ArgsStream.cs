@@ -23,12 +23,10 @@ namespace BriteLix.Tools
 
         public string[] GetArguments(int count) {
             List<string> result = new List<string>();
-            int i = 0;
 
             while (result.Count < count && !IsEnd) {
                 result.Add(Current);
                 Next();
-                i++;
             }
 
             if (result.Count < count) {
