@@ -1,6 +1,4 @@
 using System.Management.Automation;
-using imp_cont = BriteLix.Interfaces.UserContexts;
-using imp_cur_cont = BriteLix.Interfaces.UserContext;
 using BriteLix;
 using BriteLix.Interfaces;
 
@@ -25,7 +23,7 @@ namespace CMGPIPS.AccessControl
 
             while (true)
             {
-                var contexts = this.Connection.Query<imp_cont>(CMGPIInterfaces.FormsAuth, ServiceConnection.MakeAction("AllUserContexts/{0}", res.RequestID), "GET");
+                var contexts = this.Connection.Query<UserContexts>(CMGPIInterfaces.FormsAuth, ServiceConnection.MakeAction("AllUserContexts/{0}", res.RequestID), "GET");
                 foreach (var context in contexts.Contexts)
                     this.WriteObject(context);
 

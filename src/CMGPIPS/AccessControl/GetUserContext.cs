@@ -1,6 +1,6 @@
 using BriteLix;
 using System.Management.Automation;
-using imp_cur_cont = BriteLix.Interfaces.UserContext;
+using BriteLix.Interfaces;
 
 namespace CMGPIPS.AccessControl
 {
@@ -16,14 +16,14 @@ namespace CMGPIPS.AccessControl
         protected override void ProcessRecord()
         {
             base.ProcessRecord();
-            imp_cur_cont context;
+            UserContext context;
 
             if (string.IsNullOrWhiteSpace(UserLogin))
-                context = this.Connection.Query<imp_cur_cont>(CMGPIInterfaces.FormsAuth, "Context", "GET");
+                context = this.Connection.Query<UserContext>(CMGPIInterfaces.FormsAuth, "Context", "GET");
             else if (Provider.HasValue)
-                context = this.Connection.Query<imp_cur_cont>(CMGPIInterfaces.FormsAuth, ServiceConnection.MakeAction("Context/{0}/{1}", UserLogin, Provider), "GET");
+                context = this.Connection.Query<UserContext>(CMGPIInterfaces.FormsAuth, ServiceConnection.MakeAction("Context/{0}/{1}", UserLogin, Provider), "GET");
             else
-                context = this.Connection.Query<imp_cur_cont>(CMGPIInterfaces.FormsAuth, ServiceConnection.MakeAction("Context/{0}", UserLogin), "GET");
+                context = this.Connection.Query<UserContext>(CMGPIInterfaces.FormsAuth, ServiceConnection.MakeAction("Context/{0}", UserLogin), "GET");
 
             this.WriteObject(context);
         }

@@ -1,8 +1,6 @@
 using BriteLix;
 using BriteLix.Interfaces;
 using System.Management.Automation;
-using imp_usr_role = BriteLix.Interfaces.UserRole;
-using imp_cont_role = BriteLix.Interfaces.ControlledItemUserRole;
 
 namespace CMGPIPS.AccessControl
 {
@@ -26,16 +24,16 @@ namespace CMGPIPS.AccessControl
             base.ProcessRecord();
 
             if (string.IsNullOrWhiteSpace(ItemDistinguishedName))
-                this.Connection.Query(CMGPIInterfaces.FormsAuth, "Roles", "POST", body: new imp_usr_role()
+                this.Connection.Query(CMGPIInterfaces.FormsAuth, "Roles", "POST", body: new UserRole()
                 {
                     Login = UserLogin,
                     Role = Role,
                     Provider=this.AuthSource.ToAuthenticationProvider()
                 });
             else
-                this.Connection.Query(CMGPIInterfaces.ObjectsMan, "Roles", "POST", body: new imp_cont_role()
+                this.Connection.Query(CMGPIInterfaces.ObjectsMan, "Roles", "POST", body: new ControlledItemUserRole()
                 {
-                    ItemUserRole = new imp_usr_role()
+                    ItemUserRole = new UserRole()
                     {
                         Login = UserLogin,
                         Role = Role,

@@ -1,7 +1,7 @@
 using System.Management.Automation;
 using System.IO;
 using System.Runtime.Serialization.Json;
-using imp_cont_dels= BriteLix.Interfaces.ControlledItemDelegations;
+using BriteLix.Interfaces;
 using BriteLix;
 
 namespace CMGPIPS.AccessControl
@@ -17,8 +17,8 @@ namespace CMGPIPS.AccessControl
             base.ProcessRecord();
             using (FileStream fs = File.OpenRead(this.GetUnresolvedProviderPathFromPSPath(this.DelegationsPath)))
             {
-                imp_cont_dels[] sets = 
-                    new DataContractJsonSerializer(typeof(imp_cont_dels[])).ReadObject(fs) as imp_cont_dels[];
+                ControlledItemDelegations[] sets = 
+                    new DataContractJsonSerializer(typeof(ControlledItemDelegations[])).ReadObject(fs) as ControlledItemDelegations[];
                 this.Connection.Query(CMGPIInterfaces.ObjectsMan, "Delegations", "POST", body: (object)sets);
             }
         }
