@@ -98,7 +98,7 @@ namespace CMGPIPS.Audit
         private OpStatFilter ProcessFilter(PSObject filter)
         {
             var dictFilter = PSObject2Dictionary(filter);
-            var retFilter = new OpStatFilter()
+            return new OpStatFilter()
             {
                 MinDateTime = dictFilter.ContainsKey(_minDateTimeField) ? dictFilter[_minDateTimeField].ToString() : null,
                 MaxDateTime = dictFilter.ContainsKey(_maxDateTimeField) ? dictFilter[_maxDateTimeField].ToString() : null,
@@ -116,7 +116,6 @@ namespace CMGPIPS.Audit
                 FieldToSort = dictFilter.ContainsKey(_fieldToSortField) ? dictFilter[_fieldToSortField].ToString() : null,
                 SortAscending = dictFilter.ContainsKey(_sortAscendingField) ? (bool?)dictFilter[_sortAscendingField] : null
             };
-            return retFilter;
         }
 
         private T[] GetEnumArrField<T>(Dictionary<string, object> filter, string key)

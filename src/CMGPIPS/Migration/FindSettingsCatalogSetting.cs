@@ -22,7 +22,7 @@ namespace CMGPIPS.Migration
                 ServiceConnection.MakeAction("IntuneSetting"), "POST",
                 new GPOSettingDescription()
                 {
-                    Scope = (Scope == 0) ? "Machine" : "User",
+                    Scope = (Scope == GPOSettingScopes.Computer) ? "Machine" : "User",
                     PolicyPath = PolicyPath,
                     PolicySettingName = PolicySettingName
                 });

@@ -16,12 +16,12 @@ namespace CMGPIPS.Objects
         {
             base.ProcessRecord();
 
-            var roles = Connection.Query<RegisteredObjectCurrentState[]>(BriteLix.CMGPIInterfaces.ObjectsMan,
+            var states = Connection.Query<RegisteredObjectCurrentState[]>(BriteLix.CMGPIInterfaces.ObjectsMan,
                 "ObjectsStates",
                 ServiceConnection.POST,
                 (object)DistinguishedNames);
 
-            foreach (var item in roles)
+            foreach (var item in states)
                 WriteObject(item);
         }
     }

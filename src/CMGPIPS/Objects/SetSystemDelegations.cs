@@ -24,9 +24,9 @@ namespace CMGPIPS.Objects
 		protected override void ProcessRecord()
 		{
 			base.ProcessRecord();
-			SystemDelegation[] dd = Delegations.Select(CreateDelegation).ToArray();
+			SystemDelegation[] delegations = Delegations.Select(CreateDelegation).ToArray();
 			Guid requestID = Connection.Query<AsyncOperationResult>(CMGPIInterfaces.ObjectsMan,
-			        ServiceConnection.MakeAction("ProcessSystemDelegations/{0}", DistinguishedName), "POST", (object)dd).RequestID;
+			        ServiceConnection.MakeAction("ProcessSystemDelegations/{0}", DistinguishedName), "POST", (object)delegations).RequestID;
             WaitForRequestCompletion(requestID);
 		}
 
@@ -34,7 +34,7 @@ namespace CMGPIPS.Objects
         {
             Dictionary<string, object> dict = PSObject2Dictionary(o);
 
-            SystemDelegation d = new SystemDelegation()
+            return new SystemDelegation()
             {
                 Login = dict["Login"].ToString(),
                 Permission = ReadPermission(dict["Permission"].ToString()),
@@ -42,8 +42,6 @@ namespace CMGPIPS.Objects
                 IsDenied = bool.Parse(dict["IsDenied"].ToString()),
                 Inheritable = bool.Parse(dict["Inheritable"].ToString())
             };
-
-            return d;
         }
 
         private GPOPermissions ReadPermission(string s)

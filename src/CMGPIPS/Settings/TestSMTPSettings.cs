@@ -23,12 +23,12 @@ namespace CMGPIPS.Settings
 			using (var fs = File.OpenRead(GetUnresolvedProviderPathFromPSPath(SMTPSettingsPath)))
 			{
 				var serializer = new DataContractJsonSerializer(typeof(SMTPSettings));
-				var stms = serializer.ReadObject(fs) as SMTPSettings;
+				var settings = serializer.ReadObject(fs) as SMTPSettings;
 
 				Connection.Query(BriteLix.CMGPIInterfaces.SettingsMan,
 					"TestEmail",
 					BriteLix.ServiceConnection.POST,
-					stms);
+					settings);
 			}
 		}
 	}
