@@ -40,7 +40,7 @@ public class CachedResourceTests
     }
 }
 
-/// <summary>The rules that the jobs rest on.</summary>
+/// <summary>The rules of the BriteLix data contracts and helpers that the cmdlets rest on.</summary>
 public class RuleTests
 {
     [Fact]
